@@ -1,0 +1,15 @@
+using System.Windows;
+using System.Windows.Controls;
+using MindFusion.Mapping;
+
+namespace Explorer
+{
+	public partial class LoadingProgressBar : UserControl
+	{
+		public LoadingProgressBar()
+		{
+			// Loads the XAML markup, building the empty LayoutRoot stack panel.
+			InitializeComponent();
+		}
+	}
+}

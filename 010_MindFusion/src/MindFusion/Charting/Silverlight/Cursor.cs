@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+
+namespace MindFusion.Charting.Silverlight
+{
+    /// <summary>
+    /// Holds the labels that collide with the previous and next neighbours, together with which
+    /// direction applies.
+    /// </summary>
+    internal class Cursor
+    {
+        private List<Label> _prvs;
+        private List<Label> _next;
+        private InfoCrossed _ic;
+
+        public Cursor()
+        {
+            _prvs = new List<Label>();
+            _next = new List<Label>();
+        }
+        public List<Label> CrossedPrvs
+        {
+            get
+            {
+                return _prvs;
+            }
+            set
+            {
+                _prvs = value;
+            }
+        }
+
+        public List<Label> CrossedNext
+        {
+            get
+            {
+                return _next;
+            }
+            set
+            {
+                _next = value;
+            }
+        }
+
+        public InfoCrossed CrossedLabels
+        {
+            get
+            {
+                return _ic;
+            }
+            set
+            {
+                _ic = value;
+            }
+        }
+
+        
+    }
+}
