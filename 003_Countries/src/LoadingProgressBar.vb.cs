@@ -10,9 +10,6 @@ using System.ServiceModel;
 using System.Windows;
 using System.Windows.Ink;
 using System.Windows.Controls;
-using System.Windows.Printing;
-using MindFusion.Mapping;
-using MindFusion.Drawing;
 using System.ComponentModel;
 
 #endregion

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace MindFusion.HolidayProviders
 {
-public class AustraliaHolidayProvider : HolidayProvider
+public class AustraliaHolidayProvider : HolidayProvider, IHolidayProvider
 {
     public Holiday[] GetHolidays(DateTime from, DateTime to)
     {

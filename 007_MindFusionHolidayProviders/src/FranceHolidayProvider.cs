@@ -4,7 +4,7 @@ using MindFusion.HolidayProviders;
 
 namespace MindFusion.HolidayProviders
 {
-    public class FranceHolidayProvider : HolidayProvider
+    public class FranceHolidayProvider : HolidayProvider, IHolidayProvider
     {
         public Holiday[] GetHolidays(DateTime from, DateTime to)
         {

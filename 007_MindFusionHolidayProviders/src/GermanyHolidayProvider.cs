@@ -4,7 +4,7 @@ using MindFusion.HolidayProviders;
 
 namespace MindFusion.HolidayProviders
 {
-    public class GermanyHolidayProvider : HolidayProvider
+    public class GermanyHolidayProvider : HolidayProvider, IHolidayProvider
     {
         public Holiday[] GetHolidays(DateTime from, DateTime to)
         {

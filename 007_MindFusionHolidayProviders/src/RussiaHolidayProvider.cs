@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace MindFusion.HolidayProviders
 {
-public class RussiaHolidayProvider : HolidayProvider
+public class RussiaHolidayProvider : HolidayProvider, IHolidayProvider
 {
     public Holiday[] GetHolidays(DateTime from, DateTime to)
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace MindFusion.HolidayProviders
 {
-public class UKHolidayProvider : HolidayProvider
+public class UKHolidayProvider : HolidayProvider, IHolidayProvider
 {
     public Holiday[] GetHolidays(DateTime from, DateTime to)
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace MindFusion.HolidayProviders
 {
-public class USHolidayProvider : HolidayProvider
+public class USHolidayProvider : HolidayProvider, IHolidayProvider
 {
     public Holiday[] GetHolidays(DateTime from, DateTime to)
     {
