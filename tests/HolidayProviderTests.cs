@@ -47,5 +47,34 @@ namespace Tests
             }, Lines(holidays));
             Assert.Equal(new DateTime(2025, 1, 1), holidays.Single(h => h.Title == "Kwanzaa").EndDate);
         }
+        [Fact]
+        public void OrthodoxEasterOnJulianThirtyFirstMarchFallsOnThirteenthApril()
+        {
+            Assert.Contains("2031-04-13 Пасха", Lines(Provider("Russia").GetHolidays(2031)));
+        }
+
+        [Fact]
+        public void YearHolidaysEndOnThirtyFirstDecember()
+        {
+            foreach (string country in new[] { "Australia", "France", "Germany", "Russia", "UK", "US" })
+                Assert.All(Provider(country).GetHolidays(2024), h => Assert.Equal(2024, h.Date.Year));
+        }
+
+        [Fact]
+        public void UsWeekdayRulesTakeTheNthWeekday()
+        {
+            string[] lines = Lines(Provider("US").GetHolidays(2024));
+            foreach (string line in new[] { "2024-01-15 Martin Luther King Day", "2024-02-19 Presidents Day", "2024-05-12 Mother's Day",
+                "2024-06-16 Father's Day", "2024-07-28 Parents' Day", "2024-10-14 Columbus Day", "2024-10-19 Sweetest Day" })
+                Assert.Contains(line, lines);
+        }
+
+        [Fact]
+        public void UkSaturdayChristmasMovesBothDaysToMondayAndTuesday()
+        {
+            string[] lines = Lines(Provider("UK").GetHolidays(2021));
+            Assert.Contains("2021-12-27 Christmas Day (substitute day)", lines);
+            Assert.Contains("2021-12-28 Boxing Day (substitute day)", lines);
+        }
     }
 }

@@ -49,9 +49,9 @@ public class AustraliaHolidayProvider : HolidayProvider, IHolidayProvider
 
     public Holiday[] GetHolidays(int year)
     {
-        // The year is clamped so that new DateTime(year + 1, 1, 1) stays valid.
+        // The year is clamped to 1..9998; the range runs from 1 January to 31 December.
         year = Math.Min(9998, Math.Max(1, year));
-        return GetHolidays(new DateTime(year, 1, 1), new DateTime(year + 1, 1, 1));
+        return GetHolidays(new DateTime(year, 1, 1), new DateTime(year, 12, 31));
     }
 }
 }

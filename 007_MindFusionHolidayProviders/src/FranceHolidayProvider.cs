@@ -82,10 +82,10 @@ namespace MindFusion.HolidayProviders
 
         public Holiday[] GetHolidays(int year)
         {
-            // The clamp keeps year + 1 within DateTime's range. The upper bound of 1 January of
-            // the next year is inclusive.
+            // The year is clamped to 1..9998; the range runs from 1 January to 31 December
+            // inclusive.
             year = Math.Min(9998, Math.Max(1, year));
-            return GetHolidays(new DateTime(year, 1, 1), new DateTime(year + 1, 1, 1));
+            return GetHolidays(new DateTime(year, 1, 1), new DateTime(year, 12, 31));
         }
     }
 }

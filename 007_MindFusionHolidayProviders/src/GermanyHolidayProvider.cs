@@ -75,9 +75,9 @@ namespace MindFusion.HolidayProviders
 
         public Holiday[] GetHolidays(int year)
         {
-            // Clamping to 9998 keeps year + 1 a valid DateTime year.
+            // The year is clamped to 1..9998; the range runs from 1 January to 31 December.
             year = Math.Min(9998, Math.Max(1, year));
-            return GetHolidays(new DateTime(year, 1, 1), new DateTime(year + 1, 1, 1));
+            return GetHolidays(new DateTime(year, 1, 1), new DateTime(year, 12, 31));
         }
     }
 }

@@ -47,11 +47,10 @@ public class RussiaHolidayProvider : HolidayProvider, IHolidayProvider
 
     public Holiday[] GetHolidays(int year)
     {
-        // The year is clamped to 1..9998 so that year + 1 still forms a valid DateTime. The range
-        // runs up to 1 January of the next year inclusive, so a New Year's Day there can also be
-        // returned.
+        // The year is clamped to 1..9998. The range runs from 1 January to 31 December inclusive,
+        // so the next year's New Year's Day is not returned.
         year = Math.Min(9998, Math.Max(1, year));
-        return GetHolidays(new DateTime(year, 1, 1), new DateTime(year + 1, 1, 1));
+        return GetHolidays(new DateTime(year, 1, 1), new DateTime(year, 12, 31));
     }
 }
 }

@@ -51,8 +51,8 @@ public class UKHolidayProvider : HolidayProvider, IHolidayProvider
         AddHoliday(holidays, from, to, 12, 26, "Boxing Day", 0, true);
         
         // Substitute days follow from the weekday Christmas falls on. Friday moves Boxing Day to
-        // Monday the 28th. Saturday and Sunday each add a Christmas substitute on the 27th. A
-        // Saturday Christmas adds no Boxing Day substitute here.
+        // Monday the 28th. Saturday and Sunday each add a Christmas substitute on the 27th, and a
+        // Saturday Christmas also moves Boxing Day to Tuesday the 28th.
         for (int i = from.Year; i <= to.Year; i++)
         {
             DateTime christmas = new DateTime(i, 12, 25);
@@ -69,6 +69,9 @@ public class UKHolidayProvider : HolidayProvider, IHolidayProvider
                 DateTime date = new DateTime(i, 12, 27);
                 if(date >= from && date <= to)
                     holidays.Add(new Holiday(date, date, "Christmas Day (substitute day)", true));
+                date = new DateTime(i, 12, 28);
+                if(date >= from && date <= to)
+                    holidays.Add(new Holiday(date, date, "Boxing Day (substitute day)", true));
 
             }
             if (christmasDay == DayOfWeek.Sunday)
@@ -85,9 +88,9 @@ public class UKHolidayProvider : HolidayProvider, IHolidayProvider
 
     public Holiday[] GetHolidays(int year)
     {
-        // The clamp keeps year + 1 inside DateTime's range.
+        // The year is clamped to 1..9998; the range runs from 1 January to 31 December.
         year = Math.Min(9998, Math.Max(1, year));
-        return GetHolidays(new DateTime(year, 1, 1), new DateTime(year + 1, 1, 1));
+        return GetHolidays(new DateTime(year, 1, 1), new DateTime(year, 12, 31));
     }
 }
 }

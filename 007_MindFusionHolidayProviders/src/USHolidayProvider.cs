@@ -25,14 +25,14 @@ public class USHolidayProvider : HolidayProvider, IHolidayProvider
         AddHoliday(holidays, from, to, 1, 1, "New Year's Day", 0, true);
         AddHoliday(holidays, from, to, 1, 10, "College Football Championship Game", 0, false);
         AddHoliday(holidays, from, to, 1, -1, "Martin Luther King Day", 0, true, 
-                DayOfWeek.Monday, 2, false);
+                DayOfWeek.Monday, 3, false);
         AddHoliday(holidays, from, to, 1, 24, "Belly Laugh Day", 0, false);
         AddHoliday(holidays, from, to, 2, 2, "Groundhog Day", 0, false);
         AddHoliday(holidays, from, to, 2, 6, "Super Bowl", 0, false);
         AddHoliday(holidays, from, to, 2, 12, "Lincoln's Birthday", 0, false);
         AddHoliday(holidays, from, to, 2, 14, "St. Valentines Day", 0, false);
         AddHoliday(holidays, from, to, 2, -1, "Presidents Day", 0, true, 
-                DayOfWeek.Monday, 2, false);
+                DayOfWeek.Monday, 3, false);
         // This takes the first Tuesday of March every year; it is not derived from Easter.
         AddHoliday(holidays, from, to, 3, -1, "Shrove Tuesday", 0, false,
                 DayOfWeek.Tuesday, 1, false);
@@ -62,17 +62,17 @@ public class USHolidayProvider : HolidayProvider, IHolidayProvider
         AddHoliday(holidays, from, to, 4, 22, "Earth Day", 0, false);
         AddHoliday(holidays, from, to, 5, 5, "Cinco de Mayo", 0, false);
         AddHoliday(holidays, from, to, 5, -1, "Mother's Day", 0, false, 
-            DayOfWeek.Sunday, 1, false);
+            DayOfWeek.Sunday, 2, false);
         AddHoliday(holidays, from, to, 5, 21, "Armed Forces Day", 0, false);
         // Reverse is true, so this finds the last Monday of May.
         AddHoliday(holidays, from, to, 5, -1, "Memorial Day", 0, true, 
             DayOfWeek.Monday, 1, true);
         AddHoliday(holidays, from, to, 6, 14, "Flag Day", 0, false);
         AddHoliday(holidays, from, to, 6, -1, "Father's Day", 0, false, 
-            DayOfWeek.Sunday, 2, false);
+            DayOfWeek.Sunday, 3, false);
         AddHoliday(holidays, from, to, 7, 4, "Independence Day", 0, true);
         AddHoliday(holidays, from, to, 7, -1, "Parents' Day", 0, false, 
-            DayOfWeek.Sunday, 3, false);
+            DayOfWeek.Sunday, 4, false);
         AddHoliday(holidays, from, to, 8, 20, "Woodward Dream Cruise", 0, false);
         AddHoliday(holidays, from, to, 9, -1, "Labor Day", 0, true, 
             DayOfWeek.Monday, 1, false);
@@ -108,22 +108,22 @@ public class USHolidayProvider : HolidayProvider, IHolidayProvider
 
         AddHoliday(holidays, from, to, 9, 16, "Constitution Day", 0, false);
         AddHoliday(holidays, from, to, 10, -1, "Columbus Day", 0, true, 
-            DayOfWeek.Monday, 1, false);
+            DayOfWeek.Monday, 2, false);
         AddHoliday(holidays, from, to, 10, 16, "Boss's Day", 0, false);
-        // This finds the second Saturday of October.
+        // This finds the third Saturday of October.
         AddHoliday(holidays, from, to, 10, -1, "Sweetest Day", 0, false, 
-            DayOfWeek.Saturday, 2, false);
+            DayOfWeek.Saturday, 3, false);
 
         return holidays.ToArray();
     }
 
     public Holiday[] GetHolidays(int year)
     {
-        // The year is clamped so the next year's 1 January can be built.
+        // The year is clamped to 1..9998; the range runs from 1 January to 31 December.
         year = Math.Min(9998, Math.Max(1, year));
         return GetHolidays(
             new DateTime(year, 1, 1), 
-            new DateTime(year + 1, 1, 1));
+            new DateTime(year, 12, 31));
     }
 }
 }

@@ -40,14 +40,11 @@ static class Utilities
 
         DateTime ostern;
         // When a + b > 9 the Julian date falls in April on day a + b - 9. Otherwise it falls in
-        // March on day a + b + 22, which is built as an April date and then moved back 31 days.
+        // March on day a + b + 22.
         if(a + b > 9)
             ostern = new DateTime(year, 4, (a + b) - 9);
         else
-        {
-            ostern = new DateTime(year, 4, (a + b) + 22);
-		    ostern -= new TimeSpan(31, 0, 0, 0);
-        }
+            ostern = new DateTime(year, 3, (a + b) + 22);
         // The fixed 13-day Julian-to-Gregorian offset holds only for years 1900 to 2099.
         ostern += new TimeSpan(13, 0, 0, 0);
         return ostern;
