@@ -292,13 +292,13 @@ double labelOffset, Point barTopCenter, Size labelSize) {
         }
 
         public static Size CalculateRotatedLabelSize(RotatedLabel label) {
-            return label.GetRotatedSize();
+            return label.MeasureText();
         }
 
         public static Size CalculateRotatedLabelSize(string label, FontFamily fontFamily, double fontSize, FontStyle fontStyle, FontWeight fontWeight) {
             RotatedLabel txtB = CreateRotatedLabel(label, fontFamily, fontSize, fontStyle, fontWeight);
 
-            return txtB.GetRotatedSize();
+            return txtB.MeasureText();
         }
 
         public static TextBlock CreateLabel(string label, FontFamily fontFamily, double fontSize, FontStyle fontStyle, FontWeight fontWeight) {
@@ -345,6 +345,16 @@ double labelOffset, Point barTopCenter, Size labelSize) {
             lbl.FontSize = fontSize;
             lbl.FontStyle = fontStyle;
             lbl.FontWeight = fontWeight;
+
+            return lbl;
+        }
+
+        /// <summary>
+        /// The overload above, turned by angle degrees.
+        /// </summary>
+        public static RotatedLabel CreateRotatedLabel(string label, FontFamily fontFamily, double fontSize, FontStyle fontStyle, FontWeight fontWeight, double angle) {
+            RotatedLabel lbl = CreateRotatedLabel(label, fontFamily, fontSize, fontStyle, fontWeight);
+            lbl.Angle = angle;
 
             return lbl;
         }

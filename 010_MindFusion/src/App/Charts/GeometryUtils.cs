@@ -26,7 +26,7 @@ namespace App.Charts {
         internal static double NormalizeAngle( double angle, double Rotation ) {
             return NormalizeAngle( angle + Rotation );
         }
-        internal static Boolean SegmentsIntersect( LeaderLine Line1, LeaderLine Line2, Point InterP ) {
+        internal static Boolean SegmentsIntersect( LeaderLine Line1, LeaderLine Line2, ref Point InterP ) {
             Boolean flag = false;
             double K1, K2, PX, PY;
             Point Pnt1 = Line1.beginPnt, Pnt2 = Line1.endPnt, Pnt3 = Line2.beginPnt, Pnt4 = Line2.endPnt;
@@ -61,7 +61,6 @@ namespace App.Charts {
                 PX = ( Pnt3.Y + K1 * Pnt1.X - Pnt1.Y - K2 * Pnt3.X ) / ( K1 - K2 );
                 PY = -K2 * ( Pnt3.X - PX ) + Pnt3.Y;
             }
-            // InterP is a by-value parameter, so the point found here never reaches the caller.
             if ( !flag ) {
                 InterP = new Point( PX, PY );
                 //判断点InterP是否都在线段Line1和Line2上。

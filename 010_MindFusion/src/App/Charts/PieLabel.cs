@@ -269,16 +269,16 @@ namespace App.Charts{
                            || GeometryUtils.SegmentsIntersect(rightBorder, l) || GeometryUtils.SegmentsIntersect(downBorder, l);
             if (intersect == true)
             {
-                // One Point value is passed to every edge test, so each added entry is the value
-                // it holds at that moment.
+                // One Point is passed by ref to every edge test, so each added entry is the
+                // crossing that test found.
                 var pntInters = new Point(0, 0);
-                if (GeometryUtils.SegmentsIntersect(leftBorder, l, pntInters))
+                if (GeometryUtils.SegmentsIntersect(leftBorder, l, ref pntInters))
                     crossingPoint_ls.Add(pntInters);
-                if (GeometryUtils.SegmentsIntersect(topBorder, l, pntInters))
+                if (GeometryUtils.SegmentsIntersect(topBorder, l, ref pntInters))
                     crossingPoint_ls.Add(pntInters);
-                if (GeometryUtils.SegmentsIntersect(rightBorder, l, pntInters))
+                if (GeometryUtils.SegmentsIntersect(rightBorder, l, ref pntInters))
                     crossingPoint_ls.Add(pntInters);
-                if (GeometryUtils.SegmentsIntersect(downBorder, l, pntInters))
+                if (GeometryUtils.SegmentsIntersect(downBorder, l, ref pntInters))
                     crossingPoint_ls.Add(pntInters);
                 return true;
             }

@@ -1125,7 +1125,7 @@ namespace MindFusion.Charting.Silverlight
 					foreach (BarSeries barSer in Series)
 					{
 						if (barSer.xCrdRelativeToAxes.Count > maxNumxa)
-							maxNumxa = barSer.yCrdRelativeToAxes.Count;
+							maxNumxa = barSer.xCrdRelativeToAxes.Count;
 					}
 					double[] accumulatedx = new double[maxNumxa];
 

@@ -27,11 +27,10 @@ namespace MindFusion.Charting.Silverlight
             return CommonMethod.RealAngle(angle + rotation);
         }
         /// <summary>
-        /// Returns true when the two segments meet at a single point that lies on both segments.
-        /// The crossingPoint argument is a value-type copy, so the point found here never reaches
-        /// the caller.
+        /// Returns true when the two segments meet at a single point that lies on both segments,
+        /// and writes that point into crossingPoint.
         /// </summary>
-        internal static bool LinesCrossing(Pointer l1, Pointer l2, Point crossingPoint)
+        internal static bool LinesCrossing(Pointer l1, Pointer l2, ref Point crossingPoint)
         {
             bool isParallel = false;
             double Slope1, Slope2, Xintersection, yintersection;

@@ -135,13 +135,12 @@ namespace MindFusion.Charting.Silverlight
             // afterwards, in a second pass.
             if (CommonMethod.LinesCrossing(left, l) || CommonMethod.LinesCrossing(top, l) || CommonMethod.LinesCrossing(right, l) || CommonMethod.LinesCrossing(bottom, l))
             {
-                // Point is a struct passed by value, so unless LinesCrossing takes it by ref, the
-                // same value is added for every hit.
+                // LinesCrossing writes each hit's crossing point into crossPnt.
                 Point crossPnt = new Point(0, 0);
-                if (CommonMethod.LinesCrossing(left, l, crossPnt)) crossingPoint_ls.Add(crossPnt);
-                if (CommonMethod.LinesCrossing(top, l, crossPnt)) crossingPoint_ls.Add(crossPnt);
-                if (CommonMethod.LinesCrossing(right, l, crossPnt)) crossingPoint_ls.Add(crossPnt);
-                if (CommonMethod.LinesCrossing(bottom, l, crossPnt)) crossingPoint_ls.Add(crossPnt);
+                if (CommonMethod.LinesCrossing(left, l, ref crossPnt)) crossingPoint_ls.Add(crossPnt);
+                if (CommonMethod.LinesCrossing(top, l, ref crossPnt)) crossingPoint_ls.Add(crossPnt);
+                if (CommonMethod.LinesCrossing(right, l, ref crossPnt)) crossingPoint_ls.Add(crossPnt);
+                if (CommonMethod.LinesCrossing(bottom, l, ref crossPnt)) crossingPoint_ls.Add(crossPnt);
                 return true;
             }
             else return false;

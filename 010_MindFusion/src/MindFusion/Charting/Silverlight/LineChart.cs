@@ -47,7 +47,7 @@ namespace MindFusion.Charting.Silverlight
 				int k = 0;
 				foreach (LineSeries s in Series)
 				{
-					if (s.LineType == LineType.Area)
+					if (s.LineType == LineType.Area2D)
 					{
 						// Area series get two extra baseline points after their data, closing the
 						// polygon down to the x axis.
@@ -758,14 +758,14 @@ namespace MindFusion.Charting.Silverlight
 								if (pt.Y - PointAreaRadius < p.Y)
 									if (pt.Y + PointAreaRadius > p.Y)
 									{
-										// Behavior is used as flags: MoveX and MoveY each allow
+										// Behavior is used as flags: AllowXDrag and AllowYDrag each allow
 										// changing that coordinate independently.
-										if (((int)Behavior & (int)Behavior.MoveX) > 0)
+										if (((int)Behavior & (int)Behavior.AllowXDrag) > 0)
 										{
 											if (currSeries.XData.Count > i)
 												currSeries.XData[i] = XData;
 										}
-										if (((int)Behavior & (int)Behavior.MoveY) > 0)
+										if (((int)Behavior & (int)Behavior.AllowYDrag) > 0)
 										{
                                             if (currSeries.YData.Count > i)
                                                 currSeries.YData[i] = YData;

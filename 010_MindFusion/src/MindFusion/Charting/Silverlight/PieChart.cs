@@ -100,23 +100,23 @@ namespace MindFusion.Charting.Silverlight
 			// every series is drawn as a pie.
 			PieSeries series = Series[0] as PieSeries;
 
-			double[] angles = new double[series.pieSizes.Count];
+			double[] angles = new double[series.pieceAngles.Count];
 			double sum = 0;
 
-			for (int i = 0; i < series.pieSizes.Count; i++)
+			for (int i = 0; i < series.pieceAngles.Count; i++)
 			{
 				// Angles are filled from the end, so angles[0] ends up as 360 minus the sum of all
 				// but the last slice. With sizes 90, 90, 180 the array is 180, 270, 360.
-				angles[series.pieSizes.Count - 1 - i] = 360 - sum;
-				sum += series.pieSizes[i];
+				angles[series.pieceAngles.Count - 1 - i] = 360 - sum;
+				sum += series.pieceAngles[i];
 			}
 
-			if (series.outerLabels.Count > 0)
+			if (series.outerLabelBlocks.Count > 0)
 			{
-				double[,] sizes = new double[2, series.outerLabels.Count];
-				for (int i = 0; i < series.outerLabels.Count; i++)
+				double[,] sizes = new double[2, series.outerLabelBlocks.Count];
+				for (int i = 0; i < series.outerLabelBlocks.Count; i++)
 				{
-					TextBlock label = series.outerLabels[i];
+					TextBlock label = series.outerLabelBlocks[i];
 					Size labelSize = ChartUtilities.CalculateLabelSize(label);
 					sizes[0, i] = labelSize.Height;
 					sizes[1, i] = labelSize.Width;
@@ -129,19 +129,19 @@ namespace MindFusion.Charting.Silverlight
 
 				LabelArranger.Arrange(po.Labels, 10, (float)series.StartAngle, 0, 3, out dest, out polyline);
 
-				for (int i = 0; i < series.outerLabels.Count; i++)
+				for (int i = 0; i < series.outerLabelBlocks.Count; i++)
 				{
 					// The arranger returns positions in the reverse order of outerLabels, matching
 					// the reversed angle array, so index n-1-i belongs to label i.
-					Point location = dest[series.outerLabels.Count - 1 - i];
-					TextBlock label = series.outerLabels[i];
+					Point location = dest[series.outerLabelBlocks.Count - 1 - i];
+					TextBlock label = series.outerLabelBlocks[i];
 					label.Foreground = Foreground;
 					
 					// A detached slice moves its label outward by the same radius offset that
 					// ArrangePie gave the slice.
 					double sizeFactor = 0;
-					if (series.pieRadiuses.Count > i)
-						sizeFactor = series.pieRadiuses[i];
+					if (series.detachedPieceValues.Count > i)
+						sizeFactor = series.detachedPieceValues[i];
 					if (sizeFactor > 0)
 					{
 						double pieWidth = sizeFactor;
@@ -180,21 +180,21 @@ namespace MindFusion.Charting.Silverlight
 				}
 			}
 
-			if (series.innerLabels.Count > 0)
+			if (series.innerLabelBlocks.Count > 0)
 			{
 				double offset = (double)width * series.InnerLabelLocation;
 				double offsetY = (double)height * series.InnerLabelLocation;
 
-				double[,] sizes = new double[2, series.innerLabels.Count];
-				for (int i = 0; i < series.innerLabels.Count; i++)
+				double[,] sizes = new double[2, series.innerLabelBlocks.Count];
+				for (int i = 0; i < series.innerLabelBlocks.Count; i++)
 				{
-					TextBlock label = series.innerLabels[i];
+					TextBlock label = series.innerLabelBlocks[i];
 					label.Foreground = series.LabelForeground;
 					Size labelSize = ChartUtilities.CalculateLabelSize(label);
 					// Inner label sizes are stored reversed so that they line up with the reversed
 					// angle array passed to the layout.
-					sizes[0, series.innerLabels.Count - 1  - i] = labelSize.Height;
-					sizes[1, series.innerLabels.Count - 1 - i] = labelSize.Width;
+					sizes[0, series.innerLabelBlocks.Count - 1  - i] = labelSize.Height;
+					sizes[1, series.innerLabelBlocks.Count - 1 - i] = labelSize.Width;
 				}
 
 
@@ -205,16 +205,16 @@ namespace MindFusion.Charting.Silverlight
 
 				LabelArranger.Arrange(po.Labels, 10, (float)series.StartAngle, 3, 3, out dest, out polyline);
 
-				for (int i = 0; i < series.innerLabels.Count; i++)
+				for (int i = 0; i < series.innerLabelBlocks.Count; i++)
 				{
 					// For inner labels the reversal is undone on the label side: dest[i] belongs
 					// to the label at n-1-i.
 					Point location = dest[i];
-					TextBlock label = series.innerLabels[series.innerLabels.Count - 1 - i];
+					TextBlock label = series.innerLabelBlocks[series.innerLabelBlocks.Count - 1 - i];
 
 					double sizeFactor = 0;
-					if (series.pieRadiuses.Count > (series.innerLabels.Count - 1 - i))
-						sizeFactor = series.pieRadiuses[series.innerLabels.Count - 1 - i];
+					if (series.detachedPieceValues.Count > (series.innerLabelBlocks.Count - 1 - i))
+						sizeFactor = series.detachedPieceValues[series.innerLabelBlocks.Count - 1 - i];
 
 					if (sizeFactor > 0)
 					{
@@ -268,8 +268,8 @@ namespace MindFusion.Charting.Silverlight
 				double innerLabelY = series.InnerLabelLocation * height;
 
 				series.pieces.Clear ();
-				series.innerLabels.Clear ();
-				series.outerLabels.Clear ();
+				series.innerLabelBlocks.Clear ();
+				series.outerLabelBlocks.Clear ();
 
 				double innerRadiusFactor = 0;
 
@@ -278,14 +278,14 @@ namespace MindFusion.Charting.Silverlight
 				if (series.PieType == PieType.Doughnut2D && series.DoughnutThickness >= 0 && series.DoughnutThickness <= 1)
 					innerRadiusFactor = 1 - series.DoughnutThickness;
 
-				foreach (double pieSize in series.pieSizes)
+				foreach (double pieSize in series.pieceAngles)
 				{
 					double radiusFactor = 0;
 					// Half the sweep gives the slice's mid angle, which places both of its labels.
-					double arcAngle = series.pieSizes[pieIndex] / 2;
+					double arcAngle = series.pieceAngles[pieIndex] / 2;
 
-					if (series.pieRadiuses.Count > pieIndex)
-						radiusFactor = series.pieRadiuses[pieIndex];
+					if (series.detachedPieceValues.Count > pieIndex)
+						radiusFactor = series.detachedPieceValues[pieIndex];
 					
 					Brush brush = series.GetPieBrush (pieIndex);
 
@@ -302,8 +302,8 @@ namespace MindFusion.Charting.Silverlight
 					piece.ScaleFactor = innerRadiusFactor;
 					piece.DetachedValue = radiusFactor;
 					piece.StartAngleValue = startAngle;
-					piece.SweepAngleValue = series.pieSizes[pieIndex];
-					piece.PieceValueValue = series.yValues[pieIndex];
+					piece.SweepAngleValue = series.pieceAngles[pieIndex];
+					piece.PieceValueValue = series.dataValues[pieIndex];
 					piece.CenterOffset = new Point(width, height);
 					piece.brush = brush;
 					piece.sectionBrush = sectionBrush;
@@ -319,7 +319,7 @@ namespace MindFusion.Charting.Silverlight
 					Rect bounds = shape.Data.Bounds;
 
 					// generate inner labels
-					if (series.xValues.Count > pieIndex)
+					if (series.innerLabelTexts.Count > pieIndex)
 					{
 						Point labelLocation = ChartUtilities.ComputeCartesianCoordinate(startAngle + arcAngle, innerLabelX, innerLabelY);
 						labelLocation.X += center.X;
@@ -337,12 +337,12 @@ namespace MindFusion.Charting.Silverlight
 							labelLocation.Y += offset.Y;
 						}
 
-						TextBlock label = ChartUtilities.CreateLabel(series.xValues[pieIndex], series.LabelFontFamily, 
+						TextBlock label = ChartUtilities.CreateLabel(series.innerLabelTexts[pieIndex], series.LabelFontFamily, 
 							series.LabelFontSize, series.LabelFontStyle, series.LabelFontWeight);
 
 						label.Tag = startAngle + arcAngle;
 
-						series.innerLabels.Add (label);
+						series.innerLabelBlocks.Add (label);
 
 						Size labelSize = ChartUtilities.CalculateLabelSize(label);
 
@@ -353,7 +353,7 @@ namespace MindFusion.Charting.Silverlight
 					}
 
 					// generate outer labels
-					if (series.labels.Count > pieIndex)
+					if (series.outerLabelTexts.Count > pieIndex)
 					{
 						Point labelLocation = ChartUtilities.ComputeCartesianCoordinate(startAngle + arcAngle, width, height);
 						labelLocation.X += center.X;
@@ -369,12 +369,12 @@ namespace MindFusion.Charting.Silverlight
 							labelLocation.Y += offset.Y;
 						}
 
-						TextBlock label = ChartUtilities.CreateLabel(series.labels[pieIndex], series.LabelFontFamily, 
+						TextBlock label = ChartUtilities.CreateLabel(series.outerLabelTexts[pieIndex], series.LabelFontFamily, 
 							series.LabelFontSize, series.LabelFontStyle, series.LabelFontWeight);
 
 						label.Tag = startAngle + arcAngle;
 
-						series.outerLabels.Add (label);
+						series.outerLabelBlocks.Add (label);
 
 						Size labelSize = ChartUtilities.CalculateLabelSize(label);
 
@@ -387,7 +387,7 @@ namespace MindFusion.Charting.Silverlight
 					wholebounds.Union(bounds);
 
 					// Slices follow one another clockwise from StartAngle in pieSizes order.
-					startAngle += series.pieSizes[pieIndex];
+					startAngle += series.pieceAngles[pieIndex];
 
 					pieIndex++;
 				}
@@ -420,7 +420,7 @@ namespace MindFusion.Charting.Silverlight
 		{
 			foreach (object obj in DataSource)
 			{
-				series.labels.Add (GenerateOuterLabelText(obj, series));
+				series.outerLabelTexts.Add (GenerateOuterLabelText(obj, series));
 			}
 		}
 
@@ -444,7 +444,7 @@ namespace MindFusion.Charting.Silverlight
 		{
 			foreach (object obj in DataSource)
 			{
-				series.xValues.Add (GenerateInnerLabelText(obj, series));
+				series.innerLabelTexts.Add (GenerateInnerLabelText(obj, series));
 			}
 		}
     
@@ -466,15 +466,15 @@ namespace MindFusion.Charting.Silverlight
 		{
 			foreach(PieSeries series in Series)
 			{
-				// Without a DataPath the y values are cleared, and the pie sizes and radii are
-				// then worked out from what is left.
+				// Without a DataPath the values are read from Data, and the pie sizes and radii
+				// are then worked out from them.
 				if (!String.IsNullOrEmpty(series.DataPath))
 					SetSeriesYValues(series);
 				else
-					series.ClearSeriesYValues();
+					series.ParseData();
 
-				series.ApplyPieSizes();
-				series.ApplyPieRadiuses();
+				series.ComputePieceAngles();
+				series.ParseDetachedPieces();
 			}
 		}
 
@@ -484,8 +484,8 @@ namespace MindFusion.Charting.Silverlight
 			{
 				// Label texts are rebuilt on every refresh so that they follow the current data
 				// source.
-				series.xValues.Clear();
-				series.labels.Clear();
+				series.innerLabelTexts.Clear();
+				series.outerLabelTexts.Clear();
 				
 				if (series.InnerLabelType == LabelType.CustomText)
 				{
@@ -494,30 +494,30 @@ namespace MindFusion.Charting.Silverlight
 					if (series.InnerLabelPath.Length > 0)
 						SetSeriesInnerLabels(series);
 					else if (series.InnerLabel.Count > 0)
-						series.CopyInnerLabels();
+						series.CollectInnerLabelTexts();
 				}
 				else if (series.InnerLabelType != LabelType.Empty)
-					series.GenerateInnerLabels();
+					series.BuildInnerLabels();
 
 				if (series.OuterLabelType == LabelType.CustomText)
 				{
 					if (series.OuterLabelPath.Length > 0)
 						SetSeriesOuterLabels(series);
 					else if (series.OuterLabel.Count > 0)
-						series.CopyOuterLabels();
+						series.CollectOuterLabelTexts();
 				}
 				else if (series.OuterLabelType != LabelType.Empty)
-					series.GenerateOuterLabels();
+					series.BuildOuterLabels();
 			}
 		}
 
 		private void SetSeriesYValues (PieSeries series)
 		{
-			series.yValues.Clear ();
+			series.dataValues.Clear ();
 
 			foreach (object obj in DataSource)
 			{
-				series.yValues.Add (GenerateYValue (obj, series));
+				series.dataValues.Add (GenerateYValue (obj, series));
 			}
 		}
     

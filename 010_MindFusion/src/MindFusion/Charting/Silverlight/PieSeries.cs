@@ -137,7 +137,7 @@ namespace MindFusion.Charting.Silverlight
 			LabelFormatProperty = DependencyProperty.Register(
 				"LabelFormat",
 				typeof(string),
-				typeof(AxisSettings),
+				typeof(PieSeries),
 				labelFormatPropertyMetadata);
 		}
 

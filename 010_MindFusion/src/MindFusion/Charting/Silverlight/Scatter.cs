@@ -280,7 +280,7 @@ namespace MindFusion.Charting.Silverlight
 				// Sticks start at the origin and run one full ScatterSize in one direction rather
 				// than being centered on it.
 				case ScatterType.HorStick:
-					Line line = new Line();
+					System.Windows.Shapes.Line line = new System.Windows.Shapes.Line();
 					line.X1 = origin.X;
 					// Shifting by half the stroke thickness centers the line's thickness on the
 					// origin row; StrokeThickness is read here before it is copied to the shape
@@ -291,7 +291,7 @@ namespace MindFusion.Charting.Silverlight
 					shape = line;
 					break;
 				case ScatterType.VertStick:
-					Line line1 = new Line();
+					System.Windows.Shapes.Line line1 = new System.Windows.Shapes.Line();
 					// The same half-thickness shift as the horizontal stick, applied on the x
 					// axis.
 					line1.X1 = origin.X - this.StrokeThickness / 2;

@@ -408,14 +408,14 @@ namespace MindFusion.Charting.Silverlight
 
 		public static Size CalculateRotatedLabelSize(RotatedLabel label)
 		{
-			return label.MeasureLabel();
+			return label.MeasureText();
 		}
 
 		public static System.Windows.Size CalculateRotatedLabelSize(string label, FontFamily fontFamily, double fontSize,
 			  FontStyle fontStyle, FontWeight fontWeight)
 		{
 			RotatedLabel rl = CreateRotatedLabel(label, fontFamily, fontSize, fontStyle, fontWeight);
-			return rl.MeasureLabel();
+			return rl.MeasureText();
 		}
 
 		public static TextBlock CreateLabel(string label, FontFamily fontFamily, double fontSize,
