@@ -31,7 +31,7 @@ namespace DateTimeValues
             this.LineChart1.Series.Add(item);
             item.Strokes.Add(new SolidColorBrush(Colors.Red));
             item.StrokeThickness = 2.0;
-            item.ScatterType = ScatterType.UpTriangle;
+            item.ScatterType = ScatterType.Triangle;
             item.ScatterSize = 12.0;
             item.ScatterFills.Add(new SolidColorBrush(Color.FromArgb(0xff, 240, 190, 190)));
             item.ScatterStrokes.Add(new SolidColorBrush(Colors.Red));
@@ -74,7 +74,7 @@ namespace DateTimeValues
             series2.Effect = element;
             series2.Strokes.Add(new SolidColorBrush(Colors.Blue));
             series2.StrokeThickness = 2.0;
-            series2.ScatterType = ScatterType.DownTriangle;
+            series2.ScatterType = ScatterType.InvertedTriangle;
             series2.ScatterSize = 12.0;
             series2.ScatterFills.Add(new SolidColorBrush(Color.FromArgb(0xff, 190, 0xd6, 0xf2)));
             series2.ScatterStrokes.Add(new SolidColorBrush(Colors.Blue));
@@ -113,7 +113,7 @@ namespace DateTimeValues
             series2.YData.Add((double)88.0);
             series2.YData.Add((double)-54.0);
             this.LineChart1.Series.Add(series2);
-            this.LineChart1.X2AxisSettings.ValueFormat = ValueFormat.Date;
+            this.LineChart1.X2AxisSettings.ValueFormat = ValueFormat.DateTime;
             DateTime x2Min = new DateTime(0x7ec, 1, 1);
             // The maximum lies after the last X2Data point, so that point stays inside the axis
             // range.
@@ -121,7 +121,7 @@ namespace DateTimeValues
             this.LineChart1.X2AxisSettings.MinValue = x2Min.ToOADate();
             this.LineChart1.X2AxisSettings.MaxValue = x2Max.ToOADate();
             this.LineChart1.X2AxisSettings.LabelFormat = "MMMM dd";
-            this.LineChart1.X2AxisSettings.LabelType = LabelType.Custom;
+            this.LineChart1.X2AxisSettings.LabelType = LabelType.CustomText;
             // Dividing the span by eight gives eight label steps. For example, a 128-day span
             // gives a 16-day interval.
             this.LineChart1.X2AxisSettings.Interval = (x2Max.ToOADate() - x2Min.ToOADate()) / 8.0;
@@ -133,7 +133,7 @@ namespace DateTimeValues
             // belonging to the blue line.
             this.LineChart1.X2AxisSettings.LabelStroke = new SolidColorBrush(Colors.Blue);
             this.LineChart1.X2AxisSettings.TitleStroke = new SolidColorBrush(Colors.Blue);
-            this.LineChart1.XAxisSettings.ValueFormat = ValueFormat.Date;
+            this.LineChart1.XAxisSettings.ValueFormat = ValueFormat.DateTime;
             DateTime xMin = new DateTime(0x7eb, 3, 1);
             // xMax equals the last XData date, so that point sits exactly on the right edge of the
             // axis.
@@ -141,7 +141,7 @@ namespace DateTimeValues
             this.LineChart1.XAxisSettings.MinValue = xMin.ToOADate();
             this.LineChart1.XAxisSettings.MaxValue = xMax.ToOADate();
             this.LineChart1.XAxisSettings.LabelFormat = "MMMM dd";
-            this.LineChart1.XAxisSettings.LabelType = LabelType.Custom;
+            this.LineChart1.XAxisSettings.LabelType = LabelType.CustomText;
             this.LineChart1.XAxisSettings.Interval = (xMax.ToOADate() - xMin.ToOADate()) / 8.0;
             this.LineChart1.XAxisSettings.LabelRotationAngle = 35.0;
             this.LineChart1.XAxisSettings.Title = "";
