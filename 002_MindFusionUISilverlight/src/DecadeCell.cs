@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using MindFusion.Calendaring;
-using MindFusion.Common;
-using MindFusion.Globalization;
 
 namespace MindFusion.UI.Silverlight
 {
@@ -40,6 +37,12 @@ namespace MindFusion.UI.Silverlight
     [System.ComponentModel.EditorBrowsable( System.ComponentModel.EditorBrowsableState.Never )]
     public class DecadeCell : Cell
     {
+        static DecadeCell()
+        {
+            // A decade shows its years.
+            DateFormatProperty.OverrideMetadata(typeof(DecadeCell), new PropertyMetadata("yyyy"));
+        }
+
         /// <summary>
         /// Initializes a new instance of DecadeCell class.
         /// </summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using MindFusion.Common.Silverlight;
 using System.ComponentModel;
 
 namespace MindFusion.UI.Silverlight

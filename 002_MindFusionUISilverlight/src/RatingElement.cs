@@ -87,6 +87,8 @@ namespace MindFusion.UI.Silverlight
         /// </summary>
         public RatingElement()
         {
+            // Its own style draws the shape (Themes/generic.xaml).
+            DefaultStyleKey = typeof(RatingElement);
         }
 
         /// <summary>

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using MindFusion.Common;
-using MindFusion.Globalization;
 
 namespace MindFusion.UI.Silverlight
 {
