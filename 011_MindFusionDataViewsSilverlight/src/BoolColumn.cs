@@ -155,7 +155,7 @@ namespace MindFusion.DataViews.Silverlight
 
 		protected internal override void CancelEdit(FrameworkElement editor)
 		{
-			base.CommitEdit(editor);
+			base.CancelEdit(editor);
 		}
 	}
 }

@@ -5,9 +5,9 @@ namespace MindFusion.DataViews.Silverlight
 	public static class Brushes
 	{
 		/// <summary>
-		/// Never assigned, so it stays null. Fills and strokes that use it get a null brush.
+		/// A real transparent brush: a background of it still receives clicks, unlike null.
 		/// </summary>
-		public static Brush Transparent;
+		public static Brush Transparent = new SolidColorBrush(Colors.Transparent);
 		public static Brush LightGray = new SolidColorBrush(Colors.LightGray);
 		public static Brush Black = new SolidColorBrush(Colors.Black);
 		public static Brush Red = new SolidColorBrush(Colors.Red);

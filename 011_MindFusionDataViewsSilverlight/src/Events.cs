@@ -1,5 +1,4 @@
 using Controls = System.Windows.Controls;
-using MindFusion.DataViews.Silverlight.Common;
 using System;
 using System.Windows;
 using System.Windows.Input;

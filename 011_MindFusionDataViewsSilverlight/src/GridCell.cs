@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MindFusion.Common;
 
 namespace MindFusion.DataViews.Silverlight
 {
@@ -119,15 +118,11 @@ namespace MindFusion.DataViews.Silverlight
         /// <returns>True if editing is confirmed; false otherwise.</returns>
         public bool ConfirmEdit(RoutedEventArgs e)
         {
-			// ParentColumn is dereferenced here before the null check below, so a cell without a
-			// column throws instead of returning false.
-			if (ParentColumn.IsReadOnly)
+			// A cell without a column, or with a read-only one, is never edited.
+			if (ParentColumn == null || ParentColumn.IsReadOnly)
 				return false;
 
-            if (ParentColumn != null)
-				return ParentColumn.ConfirmBeginEdit(e);
-
-            return false;
+			return ParentColumn.ConfirmBeginEdit(e);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Reflection;
-using MindFusion.Common.Silverlight;
 using MindFusion.UI.Silverlight;
 using App.UndoRedo;
 

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Collections.Specialized;
-using MindFusion.DataViews.Silverlight.Common;
 using App.UndoRedo;
 
 namespace MindFusion.DataViews.Silverlight

@@ -70,7 +70,10 @@ namespace MindFusion.DataViews.Silverlight
 					int j = 1;
 					while (this[i].IntersectsWith(this[i + j]))
 					{
-						this[i].Second = this[i + j].Second;
+						// The merged range ends at the later of the two ends, so a range lying
+						// inside this[i] leaves it as it is.
+						if (this[i + j].Second > this[i].Second)
+							this[i].Second = this[i + j].Second;
 						toRemove.Add(this[i + j]);
 
 						// Stops before reading past the last item.

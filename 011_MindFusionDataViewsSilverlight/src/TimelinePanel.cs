@@ -15,7 +15,7 @@ namespace MindFusion.DataViews.Silverlight
 
 		protected override System.Windows.Size MeasureOverride(Size availableSize)
 		{
-			foreach (var c in Children)
+			foreach (UIElement c in Children)
 				c.Measure(availableSize);
 
 			// Reports a fixed width of 15 and the first child's height, or 0 when there are no
