@@ -101,10 +101,13 @@ namespace MindFusion.UI.Silverlight
                 Value += SmallChange;
             else if (e.Key == Key.Down)
                 Value -= SmallChange;
-            else if (e.Key == Key.Enter)
-                ReadText();
             else
+            {
+                // Enter is left to go on, so that a grid cell editing the value can commit it.
+                if (e.Key == Key.Enter)
+                    ReadText();
                 return;
+            }
             e.Handled = true;
         }
 
