@@ -292,13 +292,13 @@ double labelOffset, Point barTopCenter, Size labelSize) {
         }
 
         public static Size CalculateRotatedLabelSize(RotatedLabel label) {
-            return label.MeasureText();
+            return label.GetRotatedSize();
         }
 
         public static Size CalculateRotatedLabelSize(string label, FontFamily fontFamily, double fontSize, FontStyle fontStyle, FontWeight fontWeight) {
             RotatedLabel txtB = CreateRotatedLabel(label, fontFamily, fontSize, fontStyle, fontWeight);
 
-            return txtB.MeasureText();
+            return txtB.GetRotatedSize();
         }
 
         public static TextBlock CreateLabel(string label, FontFamily fontFamily, double fontSize, FontStyle fontStyle, FontWeight fontWeight) {

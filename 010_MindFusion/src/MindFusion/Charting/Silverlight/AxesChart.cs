@@ -112,8 +112,9 @@ namespace MindFusion.Charting.Silverlight
 		internal bool isHorizontal;
 
 		/// <summary>
-		/// The data point where the X and Y axes cross: zero, or the end of the range nearest to
-		/// zero. The X2 axis runs along the top of the plot and the Y2 axis along its right side.
+		/// The data point where bars start and areas close: zero, or the end of the range nearest
+		/// to zero. The Y axis is drawn at its X; the X axis runs along the bottom of the plot,
+		/// the X2 axis along its top and the Y2 axis along its right side.
 		/// </summary>
 		internal Point zeroPosition, zeroX2Position, zeroY2Position;
 
@@ -294,7 +295,7 @@ namespace MindFusion.Charting.Silverlight
 				texts.Clear();
 				if (settings.LabelType == LabelType.Empty)
 					continue;
-				if (settings.LabelType == LabelType.CustomText && settings.Labels != null && settings.Labels.Count > 0)
+				if (settings.HasLabelTexts)
 				{
 					texts.AddRange(settings.Labels);
 					continue;
@@ -348,7 +349,7 @@ namespace MindFusion.Charting.Silverlight
 			{
 				AxisSettings settings = GetAxisSettings(axis);
 				List<double> values = GetAxisValues(axis);
-				settings.Scale(GetMinAxisValue(values, axis), GetMaxAxisValue(values, axis));
+				settings.Scale(GetMinAxisValue(values, axis), GetMaxAxisValue(values, axis), IsCategoryAxis(axis) ? 1 : double.NaN);
 				List<double> splitters = GetSplitters(axis);
 				splitters.Clear();
 				splitters.AddRange(settings.GetSplitterValues());
@@ -388,6 +389,15 @@ namespace MindFusion.Charting.Silverlight
 		}
 
 		internal virtual bool IsHorizontal()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// Whether the axis holds one category a step, as the positions of bars do, rather than
+		/// a scale of values.
+		/// </summary>
+		internal virtual bool IsCategoryAxis(AxisId axis)
 		{
 			return false;
 		}
@@ -470,8 +480,9 @@ namespace MindFusion.Charting.Silverlight
 			AxisSettings settings = GetAxisSettings(axis);
 			bool alongX = axis == AxisId.XAxis || axis == AxisId.X2Axis;
 			AxisPairing axes = GetAxisPairing(axis);
-			Point origin = axis == AxisId.XAxis || axis == AxisId.YAxis ? zeroPosition :
-				axis == AxisId.X2Axis ? zeroX2Position : zeroY2Position;
+			// The X axis runs along the bottom of the plot, in the band kept for its labels.
+			Point origin = axis == AxisId.XAxis ? new Point(zeroPosition.X, YAxisSettings.ActualMin) :
+				axis == AxisId.YAxis ? zeroPosition : axis == AxisId.X2Axis ? zeroX2Position : zeroY2Position;
 			// Ticks and labels point away from the plot: down for X, left for Y, up for X2 and
 			// right for Y2.
 			double outward = axis == AxisId.XAxis || axis == AxisId.Y2Axis ? 1 : -1;
@@ -492,7 +503,8 @@ namespace MindFusion.Charting.Silverlight
 			foreach (RotatedLabel label in GetAxisLabels(axis))
 			{
 				label.Foreground = settings.LabelStroke;
-				Point p = TransformPoint((Point)label.Tag, axes);
+				Point tag = (Point)label.Tag;
+				Point p = TransformPoint(alongX ? new Point(tag.X, origin.Y) : new Point(origin.X, tag.Y), axes);
 				Size size = ChartUtilities.CalculateRotatedLabelSize(label);
 				if (alongX)
 					PositionElement(label, p.X - size.Width / 2, outward > 0 ? p.Y + settings.Tick : p.Y - settings.Tick - size.Height);
@@ -715,11 +727,13 @@ namespace MindFusion.Charting.Silverlight
 
 		/// <summary>
 		/// Where the labels of an axis go: at the values of the first series with values on it
-		/// for ChartData labels, at the splitter values otherwise.
+		/// for ChartData labels and Labels texts, label i at point i; at the splitter values
+		/// otherwise.
 		/// </summary>
 		private List<double> GetLabelValues(AxisId axis)
 		{
-			if (GetAxisSettings(axis).LabelType == LabelType.ChartData)
+			AxisSettings settings = GetAxisSettings(axis);
+			if (settings.LabelType == LabelType.ChartData || settings.HasLabelTexts)
 			{
 				foreach (ChartSeries item in Series)
 				{

@@ -51,9 +51,11 @@ namespace MindFusion.Charting.Silverlight
 
 		/// <summary>
 		/// Sets the scale from the sorted values of the axis. Number axes take in zero, the
-		/// value bars start from; an automatic end is rounded out to a whole step.
+		/// value bars start from; an automatic end is rounded out to a whole step. Without an
+		/// Interval, a category axis steps by categoryStep and a value axis (NaN) works its step
+		/// out from the range.
 		/// </summary>
-		internal void Scale(double min, double max)
+		internal void Scale(double min, double max, double categoryStep)
 		{
 			bool zoomed = !double.IsNaN(ZoomMin);
 			if (ValueFormat == ValueFormat.Number)
@@ -71,7 +73,7 @@ namespace MindFusion.Charting.Silverlight
 				max = ZoomMax;
 			}
 
-			actualInterval = Interval > 0 ? Interval : ChartUtilities.CalculateBiggerRoundNumber((max - min) / 10);
+			actualInterval = Interval > 0 ? Interval : categoryStep > 0 ? categoryStep : ChartUtilities.CalculateBiggerRoundNumber((max - min) / 10);
 			if (actualInterval <= 0)
 				actualInterval = 1;
 			if (double.IsNaN(MinValue) && !zoomed)
@@ -163,8 +165,8 @@ namespace MindFusion.Charting.Silverlight
 
 		/// <summary>
 		/// Gets or sets what the labels show: the splitter values (AutoScale), the data values
-		/// (ChartData), the Labels texts (CustomText; the splitter values while Labels is empty)
-		/// or nothing (Empty).
+		/// (ChartData), the Labels texts under the points (CustomText; the splitter values while
+		/// Labels is empty) or nothing (Empty).
 		/// </summary>
 		public LabelType LabelType
 		{
@@ -188,6 +190,14 @@ namespace MindFusion.Charting.Silverlight
 		{
 			get { return (StringCollection)GetValue(LabelsProperty); }
 			set { SetValue(LabelsProperty, value); }
+		}
+
+		/// <summary>
+		/// Whether the labels show the Labels texts.
+		/// </summary>
+		internal bool HasLabelTexts
+		{
+			get { return LabelType == LabelType.CustomText && Labels != null && Labels.Count > 0; }
 		}
 
 		public double LabelRotationAngle

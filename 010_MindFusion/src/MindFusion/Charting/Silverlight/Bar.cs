@@ -7,9 +7,11 @@ namespace MindFusion.Charting.Silverlight
 	/// <summary>
 	/// One bar of a bar series. Rect is its place on the canvas and Placement its rectangle in
 	/// data units. A bar with a progress value is drawn in two parts split at ZeroBarWidth from
-	/// its top-left corner: for a horizontal bar the value part is ZeroBarWidth wide and the
-	/// remaining part follows it; for a vertical bar the remaining part is ZeroBarWidth high on
-	/// top and the value part lies below it.
+	/// its top-left corner, the value part on the side of zero: for a horizontal bar right of
+	/// zero the value part is ZeroBarWidth wide and the remaining part follows it; for a vertical
+	/// bar above zero the remaining part is ZeroBarWidth high on top and the value part lies
+	/// below it. A negative ZeroOffset (the bar's far end) marks a bar below or left of zero,
+	/// whose parts trade places.
 	/// </summary>
 	public class Bar : ChartElement
 	{
@@ -52,9 +54,7 @@ namespace MindFusion.Charting.Silverlight
 		public Shape CreateValueShape(BarType barType)
 		{
 			horizontal = IsHorizontal(barType);
-			if (horizontal)
-				return CreatePart(ZeroBarWidth, height, Fill);
-			return CreatePart(width, Math.Max(0, height - ZeroBarWidth), Fill);
+			return CreateSplitPart(horizontal != ZeroOffset < 0, Fill);
 		}
 
 		/// <summary>
@@ -63,9 +63,16 @@ namespace MindFusion.Charting.Silverlight
 		public Shape CreateZeroShape(BarType barType)
 		{
 			horizontal = IsHorizontal(barType);
-			if (horizontal)
-				return CreatePart(Math.Max(0, width - ZeroBarWidth), height, null);
-			return CreatePart(width, ZeroBarWidth, null);
+			return CreateSplitPart(horizontal == ZeroOffset < 0, null);
+		}
+
+		/// <summary>
+		/// The part between the top-left corner and the split (near), or the part beyond it.
+		/// </summary>
+		private Shape CreateSplitPart(bool near, System.Windows.Media.Brush fill)
+		{
+			double part = near ? ZeroBarWidth : Math.Max(0, (horizontal ? width : height) - ZeroBarWidth);
+			return horizontal ? CreatePart(part, height, fill) : CreatePart(width, part, fill);
 		}
 
 		/// <summary>

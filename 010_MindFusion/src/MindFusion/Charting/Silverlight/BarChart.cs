@@ -32,9 +32,6 @@ namespace MindFusion.Charting.Silverlight
 		/// </summary>
 		public BarChart()
 		{
-			// Bars are placed one per unit along X, so an interval of 1 gives one category per
-			// tick.
-			this.XAxisSettings.Interval = 1d;
 		}
 
 		/// <summary>
@@ -254,8 +251,8 @@ namespace MindFusion.Charting.Silverlight
 				{
 					BoundingBox barPlacement = barSer.dataPoints[j];
 
-					// zeroOffset records the edge nearest zero, which is used when the bar is
-					// drawn relative to the axis.
+					// zeroOffset records the bar's far end, negative for a bar below or left of
+					// zero; the bar reads it to draw its progress part from the zero side.
 					double zeroOffset = 0d;
 					if (dirFlag)
 						zeroOffset = barPlacement.TopLeft.X < 0 ? barPlacement.TopLeft.X : barPlacement.TopRight.X;
@@ -1185,6 +1182,12 @@ namespace MindFusion.Charting.Silverlight
 
 		internal override void CreateAxisLabels(AxisId axis)
 		{
+			if (!IsCategoryAxis(axis))
+			{
+				base.CreateAxisLabels(axis);
+				return;
+			}
+
 			AxesSeries series = null;
 			foreach (var chartSeries in Series)
 			{
@@ -1233,7 +1236,7 @@ namespace MindFusion.Charting.Silverlight
 				{
 					yBarWidth = splitterYAxisValues[1] - splitterYAxisValues[0];
 				}
-				for (int i = 0; i < series.YData.Count; i++)
+				for (int i = 0; i < series.yCrdRelativeToAxes.Count; i++)
 				{
 					if (i >= yLabels.Count)
 						return;
@@ -1329,6 +1332,14 @@ namespace MindFusion.Charting.Silverlight
 			}
 
 			return false;
+		}
+
+		/// <summary>
+		/// Bars are placed one category a step along X, or along Y for horizontal bars.
+		/// </summary>
+		internal override bool IsCategoryAxis(AxisId axis)
+		{
+			return (axis == AxisId.XAxis || axis == AxisId.X2Axis) != this.isHorizontal;
 		}
 
 		internal override bool HasBarAt(Point point)

@@ -47,6 +47,7 @@ namespace MindFusion.Charting.Silverlight
 				int k = 0;
 				foreach (LineSeries s in Series)
 				{
+					s.Coordinates = s.ActiveAxes;
 					if (s.LineType == LineType.Area2D)
 					{
 						// Area series get two extra baseline points after their data, closing the
@@ -94,8 +95,8 @@ namespace MindFusion.Charting.Silverlight
                 PointCollection lineData = new PointCollection();
                 foreach (Point drpt in series.DataPoints)
                 {
-                    // Data points are mapped with the series' axis pair, but scatter points (the
-                    // area baseline) are mapped with series.Coordinates.
+                    // Data points are mapped with the series' axis pair, and scatter points (the
+                    // area baseline) with series.Coordinates, the same pair handed on at layout.
                     lineData.Add(TransformPoint(drpt, series.ActiveAxes));
                 }
                 foreach (Point drptcc in series.ScatterPoints)

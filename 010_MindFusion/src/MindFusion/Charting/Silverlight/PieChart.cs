@@ -99,6 +99,9 @@ namespace MindFusion.Charting.Silverlight
 			// Only the first series' slices and labels get inner and outer label layout, although
 			// every series is drawn as a pie.
 			PieSeries series = Series[0] as PieSeries;
+			// The label layout turns counter-clockwise and the slices clockwise from StartAngle,
+			// so the layout gets the start angle mirrored.
+			float rotation = (float)GeometryUtils.NormalizeAngle(-series.StartAngle);
 
 			double[] angles = new double[series.pieceAngles.Count];
 			double sum = 0;
@@ -125,9 +128,9 @@ namespace MindFusion.Charting.Silverlight
 				List<Point> dest = new List<Point>();
 				List<List<Point>> polyline = new List<List<Point>>();
 
-				RadialLabelLayout po = new RadialLabelLayout(angles, sizes, center, width, height, (float)0, (float)series.StartAngle, (float)0);
+				RadialLabelLayout po = new RadialLabelLayout(angles, sizes, center, width, height, (float)0, rotation, (float)0);
 
-				LabelArranger.Arrange(po.Labels, 10, (float)series.StartAngle, 0, 3, out dest, out polyline);
+				LabelArranger.Arrange(po.Labels, 10, rotation, 0, 3, out dest, out polyline);
 
 				for (int i = 0; i < series.outerLabelBlocks.Count; i++)
 				{
@@ -201,9 +204,9 @@ namespace MindFusion.Charting.Silverlight
 				List<Point> dest = new List<Point>();
 				List<List<Point>> polyline = new List<List<Point>>();
 
-				RadialLabelLayout po = new RadialLabelLayout(angles, sizes, center, offset, offsetY, (float)0, (float)series.StartAngle, (float)3);
+				RadialLabelLayout po = new RadialLabelLayout(angles, sizes, center, offset, offsetY, (float)0, rotation, (float)3);
 
-				LabelArranger.Arrange(po.Labels, 10, (float)series.StartAngle, 3, 3, out dest, out polyline);
+				LabelArranger.Arrange(po.Labels, 10, rotation, 3, 3, out dest, out polyline);
 
 				for (int i = 0; i < series.innerLabelBlocks.Count; i++)
 				{

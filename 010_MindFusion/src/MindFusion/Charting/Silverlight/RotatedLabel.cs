@@ -161,6 +161,17 @@ namespace MindFusion.Charting.Silverlight
 		}
 
 		/// <summary>
+		/// The room the label takes: the bounds of its measured text turned by Angle.
+		/// </summary>
+		internal Size GetRotatedSize()
+		{
+			RotateTransform rotation = new RotateTransform();
+			rotation.Angle = Angle;
+			Rect bounds = rotation.TransformBounds(new Rect(MeasureText()));
+			return new Size(bounds.Width, bounds.Height);
+		}
+
+		/// <summary>
 		/// Measures the size of the label
 		/// </summary>
 		/// <param name="constraint">Constraint of the label</param>

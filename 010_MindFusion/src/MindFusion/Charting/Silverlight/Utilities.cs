@@ -408,14 +408,14 @@ namespace MindFusion.Charting.Silverlight
 
 		public static Size CalculateRotatedLabelSize(RotatedLabel label)
 		{
-			return label.MeasureText();
+			return label.GetRotatedSize();
 		}
 
 		public static System.Windows.Size CalculateRotatedLabelSize(string label, FontFamily fontFamily, double fontSize,
 			  FontStyle fontStyle, FontWeight fontWeight)
 		{
 			RotatedLabel rl = CreateRotatedLabel(label, fontFamily, fontSize, fontStyle, fontWeight);
-			return rl.MeasureText();
+			return rl.GetRotatedSize();
 		}
 
 		public static TextBlock CreateLabel(string label, FontFamily fontFamily, double fontSize,
