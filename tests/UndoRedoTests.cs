@@ -20,6 +20,7 @@ namespace Tests
                 List.Remove(allocation);
                 return index;
             }
+            public int UpdateIndex(int lastIndex) { return lastIndex; }
         }
 
         readonly ProjectViewModel project = new ProjectViewModel();

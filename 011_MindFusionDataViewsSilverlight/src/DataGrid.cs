@@ -58,6 +58,9 @@ namespace MindFusion.DataViews.Silverlight
 		{
 			if (headersPanel == null)
 				return;
+			// A header's content, such as a schedule column's timeline, goes to the new header.
+			foreach (ColumnHeader header in headersPanel.Children)
+				header.Content = null;
 			headersPanel.Children.Clear();
 			foreach (GridColumn column in columns)
 				headersPanel.Children.Add(new ColumnHeader(column));

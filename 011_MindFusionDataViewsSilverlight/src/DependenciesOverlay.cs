@@ -11,7 +11,7 @@ namespace MindFusion.DataViews.Silverlight
 	/// </summary>
 	public class DependenciesOverlay : Canvas
 	{
-		private readonly System.Windows.Shapes.Line line = new System.Windows.Shapes.Line() { Stroke = Brushes.Black, StrokeThickness = 1 };
+		private readonly System.Windows.Shapes.Line line = new System.Windows.Shapes.Line() { Stroke = Brushes.Black, StrokeThickness = 1, IsHitTestVisible = false };
 		private BasePresenter from;
 
 		public DependenciesOverlay()

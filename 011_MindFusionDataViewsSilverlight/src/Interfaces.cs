@@ -47,6 +47,12 @@ namespace MindFusion.DataViews.Silverlight
 		/// Returns the position the allocation held, or -1 if it was not there.
 		/// </summary>
 		int RemoveResourceAllocation(IResourceAllocationViewModel allocation);
+
+		/// <summary>
+		/// Gives the resource the line after lastIndex and its allocations the lines after it;
+		/// returns the last line used.
+		/// </summary>
+		int UpdateIndex(int lastIndex);
 	}
 
 	public interface IResourceAllocationViewModel : IItemViewModel

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Data;
 
@@ -26,6 +27,36 @@ namespace MindFusion.DataViews.Silverlight
 		/// Raised after a command was redone; the args' Element is the command.
 		/// </summary>
 		public event EventHandler<ProjectEventArgs> ActionRedone;
+
+		public ProjectViewModel()
+		{
+			resources.CollectionChanged += OnResourcesChanged;
+		}
+
+		/// <summary>
+		/// Follows the allocations of added resources; the resources and their allocations get
+		/// their lines again whenever either changes.
+		/// </summary>
+		private void OnResourcesChanged(object sender, NotifyCollectionChangedEventArgs e)
+		{
+			if (e.NewItems != null)
+			{
+				foreach (IResourceViewModel resource in e.NewItems)
+				{
+					INotifyCollectionChanged allocations = resource.Allocations as INotifyCollectionChanged;
+					if (allocations != null)
+						allocations.CollectionChanged += (s, a) => UpdateIndexes();
+				}
+			}
+			UpdateIndexes();
+		}
+
+		private void UpdateIndexes()
+		{
+			int lastIndex = -1;
+			foreach (IResourceViewModel resource in resources)
+				lastIndex = resource.UpdateIndex(lastIndex);
+		}
 
 		public IEnumerable<IActivityViewModel> Activities
 		{

@@ -1,7 +1,8 @@
 namespace MindFusion.DataViews.Silverlight
 {
 	/// <summary>
-	/// The allocation of a resource to an activity; its model is a ResourceAllocation.
+	/// The allocation of a resource to an activity; its model is a ResourceAllocation that
+	/// carries the activity's name, times and progress and follows their changes.
 	/// </summary>
 	public class ResourceAllocationViewModel : IResourceAllocationViewModel
 	{
@@ -13,6 +14,20 @@ namespace MindFusion.DataViews.Silverlight
 			Activity = activity;
 			model.Resource = resource;
 			model.Activity = activity;
+			ActivityViewModel source = activity as ActivityViewModel;
+			if (source != null)
+			{
+				source.PropertyChanged += (s, e) => CopyActivity(source);
+				CopyActivity(source);
+			}
+		}
+
+		private void CopyActivity(ActivityViewModel activity)
+		{
+			model.ActivityName = activity.ActivityName;
+			model.StartTime = activity.StartTime;
+			model.EndTime = activity.EndTime;
+			model.Progress = activity.Progress;
 		}
 
 		public IResourceViewModel Resource { get; private set; }

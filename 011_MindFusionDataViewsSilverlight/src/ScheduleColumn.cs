@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
@@ -10,7 +11,8 @@ namespace MindFusion.DataViews.Silverlight
 	/// <summary>
 	/// The column of a schedule grid that draws the row item's schedule items, the property
 	/// that the column shows, as bars between StartTime and EndTime. It maps dates linearly onto
-	/// its width and lists the weekend days of its span as non-working ranges.
+	/// its width and lists the weekend days of its span as non-working ranges. Its header is a
+	/// Timeline over the span.
 	/// </summary>
 	public class ScheduleColumn : GridColumn
 	{
@@ -23,6 +25,9 @@ namespace MindFusion.DataViews.Silverlight
 		{
 			Width = new GridLength(1, GridUnitType.Star);
 			UpdateSpan();
+			Timeline timeline = new Timeline { DataContext = this, Settings = new TimelineLevel() };
+			NowRectChanged += (s, e) => timeline.Rebuild();
+			Header = timeline;
 		}
 
 		/// <summary>
@@ -89,7 +94,8 @@ namespace MindFusion.DataViews.Silverlight
 		}
 
 		/// <summary>
-		/// A panel with a presenter for each schedule item of the row item.
+		/// A panel with a presenter for each schedule item of the row item, following the
+		/// items as they are added and removed.
 		/// </summary>
 		protected internal override FrameworkElement CreateViewer(object rowData)
 		{
@@ -97,10 +103,19 @@ namespace MindFusion.DataViews.Silverlight
 			IEnumerable items = rowData != null ? RowItems(rowData) : null;
 			if (items != null)
 			{
-				foreach (IItemViewModel item in items)
-					panel.Children.Add(new BasePresenter(item));
+				AddPresenters(panel, items);
+				INotifyCollectionChanged notify = items as INotifyCollectionChanged;
+				if (notify != null)
+					notify.CollectionChanged += (s, e) => AddPresenters(panel, items);
 			}
 			return panel;
+		}
+
+		private static void AddPresenters(Panel panel, IEnumerable items)
+		{
+			panel.Children.Clear();
+			foreach (IItemViewModel item in items)
+				panel.Children.Add(new BasePresenter(item));
 		}
 	}
 }

@@ -48,7 +48,7 @@ namespace MindFusion.DataViews.Silverlight
 			}
 		}
 
-		private void Rebuild()
+		internal void Rebuild()
 		{
 			Items.Clear();
 			ScheduleColumn column = DataContext as ScheduleColumn;

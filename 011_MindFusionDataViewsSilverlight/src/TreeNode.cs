@@ -109,9 +109,11 @@ namespace MindFusion.DataViews.Silverlight
 			return ParentGrid.CreateTreeNode();
 		}
 
+		/// <summary>
+		/// The grid prepares child nodes as it does the top-level ones, data items as GridRows.
+		/// </summary>
 		protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
 		{
-			base.PrepareContainerForItemOverride(element, item);
 			ParentGrid.PrepareContainer(element, item, this);
 		}
 
