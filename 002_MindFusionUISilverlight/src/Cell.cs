@@ -72,8 +72,8 @@ namespace MindFusion.UI.Silverlight
         {
             foreach (CellItem item in GetItems())
             {
-                bool selected = DateSelection != null && DateSelection.Contains(ActualDate(item.ItemDate));
-                VisualStateManager.GoToState(item, selected ? "Selected" : "Unselected", false);
+                item.IsSelected = DateSelection != null && DateSelection.Contains(ActualDate(item.ItemDate));
+                item.UpdateStates();
             }
         }
 
@@ -84,8 +84,8 @@ namespace MindFusion.UI.Silverlight
         {
             foreach (CellItem item in GetItems())
             {
-                bool focused = ActualDate(item.ItemDate) == ActualDate(FocusDate);
-                VisualStateManager.GoToState(item, focused ? "Focused" : "Unfocused", false);
+                item.IsFocused = ActualDate(item.ItemDate) == ActualDate(FocusDate);
+                item.UpdateStates();
             }
         }
 

@@ -39,8 +39,9 @@ namespace MindFusion.UI.Silverlight
     {
         static DecadeCell()
         {
-            // A decade shows its years.
+            // A decade shows its years, and lays itself out in the decade view.
             DateFormatProperty.OverrideMetadata(typeof(DecadeCell), new PropertyMetadata("yyyy"));
+            CurrentViewProperty.OverrideMetadata(typeof(DecadeCell), new PropertyMetadata(CalendarView.Decade));
         }
 
         /// <summary>

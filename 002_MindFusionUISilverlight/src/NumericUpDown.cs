@@ -77,7 +77,8 @@ namespace MindFusion.UI.Silverlight
             if (textBox != null)
             {
                 textBox.LostFocus += (s, e) => ReadText();
-                textBox.KeyDown += OnTextBoxKeyDown;
+                // The text box handles Up and Down itself, so the handler takes handled keys too.
+                textBox.AddHandler(KeyDownEvent, new KeyEventHandler(OnTextBoxKeyDown), true);
             }
             ButtonBase up = GetTemplateChild("UpButton") as ButtonBase;
             if (up != null)
@@ -126,7 +127,8 @@ namespace MindFusion.UI.Silverlight
         {
             if (textBox == null)
                 return;
-            textBox.Text = Value.ToString(CultureInfo.CurrentCulture);
+            // Fifteen digits drop the binary remainder of a step, so 1 + 0.1 + 0.1 shows 1.2.
+            textBox.Text = Value.ToString("G15", CultureInfo.CurrentCulture);
             textBox.IsReadOnly = !IsEditable;
         }
     }

@@ -33,7 +33,18 @@ namespace MindFusion.UI.Silverlight
         /// Identifies the <b>IsSelected</b> dependency property.
         /// </summary>
         public static readonly DependencyProperty IsSelectedProperty =
-            DependencyProperty.Register("IsSelected", typeof(bool), typeof(TabControlHeader), new PropertyMetadata(false));
+            DependencyProperty.Register("IsSelected", typeof(bool), typeof(TabControlHeader), new PropertyMetadata(false, (d, e) => ((TabControlHeader)d).UpdateState()));
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            UpdateState();
+        }
+
+        private void UpdateState()
+        {
+            VisualStateManager.GoToState(this, IsSelected ? "Selected" : "Unselected", false);
+        }
     }
 
 }

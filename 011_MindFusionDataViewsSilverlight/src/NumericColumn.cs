@@ -61,6 +61,9 @@ namespace MindFusion.DataViews.Silverlight
             
             NumericUpDown numeric = editor as NumericUpDown;
             bool focus = numeric.Focus();
+            // A new box is not in the tree yet, so it takes the focus once it is loaded.
+            if (!focus)
+                numeric.Loaded += (s, args) => numeric.Focus();
         }
 
         protected internal override void CommitEdit(FrameworkElement editor)

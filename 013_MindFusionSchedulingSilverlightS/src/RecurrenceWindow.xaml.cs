@@ -77,9 +77,8 @@ namespace MindFusion.Scheduling.Silverlight.Samples.CS.OnlineDemo
 
 		private void noEndRadioButton_Click(object sender, RoutedEventArgs e)
         {
-			// The three end radio buttons sit in separate panels with no shared GroupName, so
-			// Silverlight groups each one alone; every end Click handler clears the other two by
-			// hand.
+			// The three end radio buttons sit in separate panels and share endGroup; every end
+			// Click handler also clears the other two by hand.
 			endAfterRadioButton.IsChecked = false;
 			endByRadioButton.IsChecked = false;
 		}
@@ -117,19 +116,24 @@ namespace MindFusion.Scheduling.Silverlight.Samples.CS.OnlineDemo
 			set
 			{
 				// Any pattern other than the four listed leaves the current selection unchanged.
+				// The checked pattern's panel is shown, as its button's Click shows it.
 				switch (value)
 				{
 					case RecurrencePattern.Daily:
 						dailyRadioButton.IsChecked = true;
+						dailyRadioButton_Click(this, null);
 						break;
 					case RecurrencePattern.Weekly:
 						weeklyRadioButton.IsChecked = true;
+						weeklyRadioButton_Click(this, null);
 						break;
 					case RecurrencePattern.Monthly:
 						monthlyRadioButton.IsChecked = true;
+						monthlyRadioButton_Click(this, null);
 						break;
 					case RecurrencePattern.Yearly:
 						yearlyRadioButton.IsChecked = true;
+						yearlyRadioButton_Click(this, null);
 						break;
 				}
 			}
