@@ -82,10 +82,10 @@ namespace MindFusion.UI.Silverlight
             }
             ButtonBase up = GetTemplateChild("UpButton") as ButtonBase;
             if (up != null)
-                up.Click += (s, e) => Value += SmallChange;
+                up.Click += (s, e) => Step(SmallChange);
             ButtonBase down = GetTemplateChild("DownButton") as ButtonBase;
             if (down != null)
-                down.Click += (s, e) => Value -= SmallChange;
+                down.Click += (s, e) => Step(-SmallChange);
             ShowValue();
         }
 
@@ -99,9 +99,9 @@ namespace MindFusion.UI.Silverlight
         private void OnTextBoxKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Up)
-                Value += SmallChange;
+                Step(SmallChange);
             else if (e.Key == Key.Down)
-                Value -= SmallChange;
+                Step(-SmallChange);
             else
             {
                 // Enter is left to go on, so that a grid cell editing the value can commit it.
@@ -110,6 +110,27 @@ namespace MindFusion.UI.Silverlight
                 return;
             }
             e.Handled = true;
+        }
+
+        /// <summary>
+        /// Steps in decimal, so that each step lands on the decimal value: ten steps of 0.1 down
+        /// from 1 give 0.
+        /// </summary>
+        private void Step(double change)
+        {
+            Value = (double)((decimal)Value + (decimal)change);
+        }
+
+        /// <summary>
+        /// Puts typed text in the box in place of the number, with the caret at its end; it
+        /// becomes the value on Enter or when the box loses focus.
+        /// </summary>
+        public void ReplaceText(string text)
+        {
+            if (textBox == null)
+                return;
+            textBox.Text = text;
+            textBox.SelectionStart = text.Length;
         }
 
         /// <summary>
@@ -127,7 +148,7 @@ namespace MindFusion.UI.Silverlight
         {
             if (textBox == null)
                 return;
-            // Fifteen digits drop the binary remainder of a step, so 1 + 0.1 + 0.1 shows 1.2.
+            // Fifteen digits, a double's precision, show a typed or bound number as written.
             textBox.Text = Value.ToString("G15", CultureInfo.CurrentCulture);
             textBox.IsReadOnly = !IsEditable;
         }

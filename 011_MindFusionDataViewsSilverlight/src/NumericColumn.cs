@@ -60,10 +60,19 @@ namespace MindFusion.DataViews.Silverlight
             base.InitEditor(editor, e, senderCell);
             
             NumericUpDown numeric = editor as NumericUpDown;
-            bool focus = numeric.Focus();
-            // A new box is not in the tree yet, so it takes the focus once it is loaded.
-            if (!focus)
-                numeric.Loaded += (s, args) => numeric.Focus();
+            TextCompositionEventArgs text = e as TextCompositionEventArgs;
+            // Typed text replaces the number, as in a text column. A new box is not in the tree
+            // yet, so it takes the focus and the text once it is loaded.
+            RoutedEventHandler init = (s, args) =>
+            {
+                numeric.Focus();
+                if (text != null)
+                    numeric.ReplaceText(text.Text);
+            };
+            if (numeric.Focus())
+                init(numeric, e);
+            else
+                numeric.Loaded += init;
         }
 
         protected internal override void CommitEdit(FrameworkElement editor)

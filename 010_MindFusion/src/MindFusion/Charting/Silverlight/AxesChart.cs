@@ -480,9 +480,10 @@ namespace MindFusion.Charting.Silverlight
 			AxisSettings settings = GetAxisSettings(axis);
 			bool alongX = axis == AxisId.XAxis || axis == AxisId.X2Axis;
 			AxisPairing axes = GetAxisPairing(axis);
-			// The X axis runs along the bottom of the plot, in the band kept for its labels.
+			// The X axis runs along the bottom of the plot and the Y axis along its left edge, in
+			// the bands kept for their labels.
 			Point origin = axis == AxisId.XAxis ? new Point(zeroPosition.X, YAxisSettings.ActualMin) :
-				axis == AxisId.YAxis ? zeroPosition : axis == AxisId.X2Axis ? zeroX2Position : zeroY2Position;
+				axis == AxisId.YAxis ? new Point(XAxisSettings.ActualMin, zeroPosition.Y) : axis == AxisId.X2Axis ? zeroX2Position : zeroY2Position;
 			// Ticks and labels point away from the plot: down for X, left for Y, up for X2 and
 			// right for Y2.
 			double outward = axis == AxisId.XAxis || axis == AxisId.Y2Axis ? 1 : -1;

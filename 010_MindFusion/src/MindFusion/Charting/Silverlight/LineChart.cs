@@ -276,10 +276,10 @@ namespace MindFusion.Charting.Silverlight
 					lineSeriesData.DataPoints.Add(new Point(lineSeriesData.XValues[j], lineSeriesData.YValues[j]));
 			}
 
-			// The baseline x range is taken from the previous series, or from this one when it is
-			// the first, so every area shares the same horizontal span.
+			// The baseline x range is taken from the previous series when it lies on the same X
+			// axis, else from this one, so the areas on an axis share the same horizontal span.
 			LineSeries lineSeriesDataPrevious = lineSeriesData;
-			if (i > 0)
+			if (i > 0 && IsOnX2Axis(Series[i-1] as LineSeries) == IsOnX2Axis(lineSeriesData))
 				lineSeriesDataPrevious = Series[i-1] as LineSeries;
 
 			double minX = 0;
@@ -322,6 +322,11 @@ namespace MindFusion.Charting.Silverlight
 				UpdateLabelTextBlocks(lineSeriesData);
 			}
 		} 
+
+		private static bool IsOnX2Axis(LineSeries series)
+		{
+			return series.ActiveAxes == AxisPairing.X2Y || series.ActiveAxes == AxisPairing.X2Y2;
+		}
 
 		private void FillScatterPointsXYDG_x(LineSeries lineSeries)
 		{
