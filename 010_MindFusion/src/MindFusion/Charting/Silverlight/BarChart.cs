@@ -289,9 +289,9 @@ namespace MindFusion.Charting.Silverlight
 					newBar.BarIndex = j;
 					newBar.width = Math.Abs(br.X - tl.X);
 					newBar.height = Math.Abs(br.Y - tl.Y);
-					newBar.Fill = barSer.GetFillColor(res);
+					newBar.Fill = barSer.GetFill(res);
 					newBar.StrokeThickness = barSer.StrokeThickness;
-					newBar.Stroke = barSer.GetStrokeColor(res);
+					newBar.Stroke = barSer.GetStroke(res);
 					newBar.Rect = new Rect(tl.X, tl.Y, newBar.Width, newBar.Height);
 					newBar.Placement = barPlacement;
 

@@ -77,21 +77,6 @@ namespace MindFusion.Charting.Silverlight
 			return ChartUtilities.GetFill(Fills, index);
 		}
 
-		internal Brush GetFillColor(int index)
-		{
-			return GetFill(index);
-		}
-
-		internal Brush GetPieBrush(int index)
-		{
-			return GetFill(index);
-		}
-
-		internal Brush EvaluateBrush(int index)
-		{
-			return GetFill(index);
-		}
-
 		/// <summary>
 		/// The stroke of element index; the list repeats when there are more elements than
 		/// strokes.
@@ -99,21 +84,6 @@ namespace MindFusion.Charting.Silverlight
 		internal Brush GetStroke(int index)
 		{
 			return ChartUtilities.GetStroke(Strokes, index);
-		}
-
-		internal Brush GetStrokeColor(int index)
-		{
-			return GetStroke(index);
-		}
-
-		internal Brush GetSectionBrush(int index)
-		{
-			return GetStroke(index);
-		}
-
-		internal Brush EvaluateStroke(int index)
-		{
-			return GetStroke(index);
 		}
 
 		public static readonly DependencyProperty FillsProperty = Register("Fills", typeof(BrushCollection), null);

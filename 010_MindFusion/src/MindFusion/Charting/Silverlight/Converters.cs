@@ -30,7 +30,7 @@ namespace MindFusion.Charting.Silverlight
 					return line.GetFillBrush(0);
 				}
 
-				return series.EvaluateBrush(0);
+				return series.GetFill(0);
 			}
 
 			return null;
@@ -70,7 +70,7 @@ namespace MindFusion.Charting.Silverlight
                     return line.GetStrokeBrush(0);
                 }
 
-                return series.EvaluateStroke(0);
+                return series.GetStroke(0);
             }
 
             return null;

@@ -290,9 +290,9 @@ namespace MindFusion.Charting.Silverlight
 					if (series.detachedPieceValues.Count > pieIndex)
 						radiusFactor = series.detachedPieceValues[pieIndex];
 					
-					Brush brush = series.GetPieBrush (pieIndex);
+					Brush brush = series.GetFill(pieIndex);
 
-					Brush sectionBrush = series.GetSectionBrush(pieIndex);
+					Brush sectionBrush = series.GetStroke(pieIndex);
 
 					// Keeps the running start angle below 360 once slices add up past a full turn.
 					while (startAngle >= 360)
