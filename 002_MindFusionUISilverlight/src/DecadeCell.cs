@@ -128,7 +128,7 @@ namespace MindFusion.UI.Silverlight
                 {
                     for (int i = yearBase - 1; i < yearBase + 11; i++)
                     {
-                        if ((i == yearBase - 1 && d < DateTime.MinValue.AddYears(10)))
+                        if (i < 1 || (i == yearBase - 1 && d < DateTime.MinValue.AddYears(10)))
                             continue;
                         if (i == yearBase + 10 && d > DateTime.MaxValue.AddYears(-10))
                             continue;
@@ -138,7 +138,7 @@ namespace MindFusion.UI.Silverlight
                 }
                 else
                 {
-                    for (int i = yearBase - 1; i < yearBase + 9; i++)
+                    for (int i = Math.Max(yearBase - 1, 0); i < yearBase + 9; i++)
                     {
                         Dates.Add(new DateTime(i + 1, 1, 1));
                     }
@@ -149,11 +149,11 @@ namespace MindFusion.UI.Silverlight
                     CellItem item = new CellItem();
                     item.Content = Dates[i].ToString(DateFormat, LanguageCulture.DateTimeFormat);
                     item.ItemDate = Dates[i];
-                    if (Dates[i] < new DateTime(d.Year - d.Year % 10, 1, 1) || Dates[i] > new DateTime(d.Year - d.Year % 10 + 9, 12, 31))
+                    if (Dates[i].Year < yearBase || Dates[i].Year > yearBase + 9)
                         item.ContentTemplate = PaddingItemTemplate;
                     else
                         item.ContentTemplate = DefaultItemTemplate;
-                    int startedIndex = 1;
+                    int startedIndex = yearBase == 0 ? 2 : 1;
                     if (ShowPaddingDays
                         && d >= DateTime.MinValue.AddYears(10))
                         startedIndex = 0;

@@ -134,16 +134,18 @@ namespace MindFusion.UI.Silverlight
             RatingElement item = d as RatingElement;
             RatingStretch shapeStretch = (RatingStretch)e.NewValue;
 
-            // None maps to Stretch.Uniform rather than Stretch.None, and Uniform leaves Stretch
-            // untouched, so Stretch keeps whatever value it had before.
             if (shapeStretch == RatingStretch.None)
+            {
+                item.Stretch = Stretch.None;
+            }
+            else if (shapeStretch == RatingStretch.Uniform)
             {
                 item.Stretch = Stretch.Uniform;
             }
             else if (shapeStretch == RatingStretch.Fill)
             {
-                // Only None and Fill write to Stretch; setting Stretch directly afterwards
-                // overrides this mapping until ShapeStretch changes again.
+                // Setting Stretch directly afterwards overrides this mapping until ShapeStretch
+                // changes again.
                 item.Stretch = Stretch.Fill;
             }
         }
