@@ -25,7 +25,7 @@ namespace Tests
         [InlineData("Germany", "2024-01-01 1.Januar", "2024-03-29 Karfreitag", "2024-04-01 Ostermontag", "2024-05-09 Christi Himmelfahrt", "2024-10-03 Tag der Deutschen Einheit", "2024-12-26 26.Dezember")]
         [InlineData("Russia", "2024-01-01 Новый год", "2024-01-07 Рождество", "2024-05-03 Страстная пятница", "2024-05-05 Пасха", "2024-06-12 День России", "2024-11-04 День народного единства")]
         [InlineData("UK", "2024-03-29 Good Friday", "2024-04-01 Easter Monday", "2024-05-06 May Day Bank", "2024-05-27 Spring Bank Holiday", "2024-08-26 Late Summer Bank Holiday", "2024-12-26 Boxing Day")]
-        [InlineData("US", "2024-05-27 Memorial Day", "2024-07-04 Independence Day", "2024-09-02 Labor Day", "2024-09-08 Grandparents' Day", "2024-11-28 Thanksgiving Day", "2024-12-25 Christmas Day")]
+        [InlineData("US", "2024-05-27 Memorial Day", "2024-07-04 Independence Day", "2024-09-02 Labor Day", "2024-02-13 Shrove Tuesday", "2024-09-08 Grandparents' Day", "2024-11-28 Thanksgiving Day", "2024-12-25 Christmas Day")]
         public void YearHolidaysHaveTheirDatesAndTitles(string country, params string[] expected)
         {
             string[] lines = Lines(Provider(country).GetHolidays(2024));
@@ -67,6 +67,13 @@ namespace Tests
             foreach (string line in new[] { "2024-01-15 Martin Luther King Day", "2024-02-19 Presidents Day", "2024-05-12 Mother's Day",
                 "2024-06-16 Father's Day", "2024-07-28 Parents' Day", "2024-10-14 Columbus Day", "2024-10-19 Sweetest Day" })
                 Assert.Contains(line, lines);
+        }
+
+        [Fact]
+        public void GoodFridayIsADayOffInGermanyAndTheUk()
+        {
+            foreach (string country in new[] { "Germany", "UK" })
+                Assert.True(Provider(country).GetHolidays(2024).Single(h => h.Date == new DateTime(2024, 3, 29)).IsDayOff);
         }
 
         [Fact]

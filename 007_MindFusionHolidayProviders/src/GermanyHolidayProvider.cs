@@ -12,14 +12,14 @@ namespace MindFusion.HolidayProviders
 
             AddHoliday(holidays, from, to, 1, 1, GermanyHolidays.newYearDay, 0, true);
 
-            // Good Friday is Easter minus two days and is flagged as not a day off.
+            // Good Friday is Easter minus two days and is a day off.
             for (int i = from.Year; i <= to.Year; i++)
             {
                 DateTime date = Utilities.EasterSundayOf(i).AddDays(-2);
                 if (date >= from && date <= to)
                     holidays.Add(new Holiday(date, date,
                         GermanyHolidays.goodFriday,
-                        false));
+                        true));
             }
 
             for (int i = from.Year; i <= to.Year; i++)

@@ -16,7 +16,7 @@ public class UKHolidayProvider : HolidayProvider, IHolidayProvider
             if(date >= from && date <= to)
                 holidays.Add(new Holiday(date, date,
                         "Good Friday",
-                        false));
+                        true));
         }
 
         for(int i=from.Year; i<=to.Year; i++)

@@ -33,9 +33,13 @@ public class USHolidayProvider : HolidayProvider, IHolidayProvider
         AddHoliday(holidays, from, to, 2, 14, "St. Valentines Day", 0, false);
         AddHoliday(holidays, from, to, 2, -1, "Presidents Day", 0, true, 
                 DayOfWeek.Monday, 3, false);
-        // This takes the first Tuesday of March every year; it is not derived from Easter.
-        AddHoliday(holidays, from, to, 3, -1, "Shrove Tuesday", 0, false,
-                DayOfWeek.Tuesday, 1, false);
+        // Shrove Tuesday is 47 days before Easter.
+        for(int i=from.Year; i<=to.Year; i++)
+        {
+            DateTime date = Utilities.EasterSundayOf(i).AddDays(-47);
+            if(date >= from && date <= to)
+                holidays.Add(new Holiday(date, date, "Shrove Tuesday", false));
+        }
         AddHoliday(holidays, from, to, 3, 8, "Mardi Gras Carnival in New Orleans", 0, false);
         AddHoliday(holidays, from, to, 3, 17, "St. Patrick's Day", 0, false);
         AddHoliday(holidays, from, to, 4, 1, "April Fool's Day", 0, false);
