@@ -258,7 +258,7 @@ double labelOffset, Point barTopCenter, Size labelSize) {
     double labelOffset, Point location) {
             if (angle > 45 && angle <= 135) {
                 location.Y += labelOffset;
-                location.X += labelSize.Width / 2;
+                location.X -= labelSize.Width / 2;
             } else if (angle > 135 && angle <= 255) {
                 location.X -= labelSize.Width;
                 location.X -= labelOffset;
@@ -470,7 +470,7 @@ double labelOffset, Point barTopCenter, Size labelSize) {
 
             if (p2.X - p1.X == 0) {
                 return 0;
-            } else if (p2.X - p1.X > 0.01) {
+            } else if (p2.X - p1.X > 0) {
                 return -1;
             }
 

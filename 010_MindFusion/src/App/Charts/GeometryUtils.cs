@@ -64,8 +64,8 @@ namespace App.Charts {
             if ( !flag ) {
                 InterP = new Point( PX, PY );
                 //判断点InterP是否都在线段Line1和Line2上。
-                if ( Math.Abs( Line1.length - ( Distance( InterP, Pnt1 ) + Distance( InterP, Pnt2 ) ) ) <= 0.00001 ) {
-                    if ( Math.Abs( Line2.length - ( Distance( InterP, Pnt3 ) + Distance( InterP, Pnt4 ) ) ) <= 0.00001 ) {
+                if ( Math.Abs( Line1.length - ( Distance( InterP, Pnt1 ) + Distance( InterP, Pnt2 ) ) ) <= 0.00001 * Line1.length ) {
+                    if ( Math.Abs( Line2.length - ( Distance( InterP, Pnt3 ) + Distance( InterP, Pnt4 ) ) ) <= 0.00001 * Line2.length ) {
                         return true;
                     }
                 }
@@ -108,8 +108,8 @@ namespace App.Charts {
             if ( !flag ) {
                 InterP = new Point( PX, PY );
                 //判断点InterP是否都在线段Line1和Line2上。
-                if ( Math.Abs( Line1.length - ( Distance( InterP, Pnt1 ) + Distance( InterP, Pnt2 ) ) ) <= 0.00001 ) {
-                    if ( Math.Abs( Line2.length - ( Distance( InterP, Pnt3 ) + Distance( InterP, Pnt4 ) ) ) <= 0.00001 ) {
+                if ( Math.Abs( Line1.length - ( Distance( InterP, Pnt1 ) + Distance( InterP, Pnt2 ) ) ) <= 0.00001 * Line1.length ) {
+                    if ( Math.Abs( Line2.length - ( Distance( InterP, Pnt3 ) + Distance( InterP, Pnt4 ) ) ) <= 0.00001 * Line2.length ) {
                         return true;
                     }
                 }

@@ -704,7 +704,6 @@ namespace App.Charts
                                 }
                             }
                         }
-                        i += 1;
                         k += 1;
                     }
                     else if (i % 4 == 3)

@@ -39,8 +39,7 @@ namespace App.Charts{
         #region constructors
         
         /// <summary>
-        /// The ellipse is not set here, so DetermineLabelPlacement reads _ellipse while it is still
-        /// unassigned.
+        /// The ellipse is not set here, so DetermineLabelPlacement takes the link angle unrotated.
         /// </summary>
         public PieLabel(Rect rf, LeaderLine l)
         {
@@ -100,7 +99,7 @@ namespace App.Charts{
         /// </summary>
         private void DetermineLabelPlacement(LeaderLine link)
         {
-            double angle = GeometryUtils.NormalizeAngle(link.angle, _ellipse.Rotation);
+            double angle = _ellipse != null ? GeometryUtils.NormalizeAngle(link.angle, _ellipse.Rotation) : GeometryUtils.NormalizeAngle(link.angle);
 
             if (angle <= 180.0)
             {

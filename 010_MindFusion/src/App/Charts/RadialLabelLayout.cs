@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
@@ -69,10 +70,10 @@ namespace App.Charts
                 value = angle;
                 total += value;
             }
-            // A total of exactly 360 means the input is per-slice sweeps; any other total means
-            // cumulative end angles. Example: {90, 90, 180} sums to 360 and becomes end angles
+            // A total of 360 (within 0.00001) means the input is per-slice sweeps; any other total
+            // means cumulative end angles. Example: {90, 90, 180} sums to 360 and becomes end angles
             // {90, 180, 360}; {90, 180, 360} sums to 630 and yields sweeps {90, 90, 180}.
-            if (total != 360)
+            if (Math.Abs(total - 360) > 0.00001)
             {
                 sweeps[0] = angles[0];
                 for (int i = 1; i < angles.Length; i++)

@@ -153,7 +153,7 @@ namespace App.Charts
             {
                 zone = 270;
             }
-            else if (270.0 <= angle && angle < 316.0)
+            else if (270.0 <= angle && angle < 315.0)
             {
                 zone = 315;
             }

@@ -104,13 +104,13 @@ namespace MindFusion.Charting.Silverlight
 			{
 				var propInfo = data.GetType().GetProperty(barSeries.ProgressPath);
 				if (propInfo != null)
-					progressValue = propInfo.GetValue(data, null).ToString();
+					progressValue = Convert.ToString(propInfo.GetValue(data, null));
 				else
 					progressValue = data.ToString();
 			}
 
-			// Progress that is missing or cannot be parsed falls back to 100. Any parse exception
-			// is swallowed, and a null property value throws before the try block.
+			// Progress that is missing, null or cannot be parsed falls back to 100. Any parse
+			// exception is swallowed.
 			var result = 100d;
 			try
 			{
@@ -276,11 +276,14 @@ namespace MindFusion.Charting.Silverlight
 					// skipped entirely, including its annotations.
 					if (this.Behavior == Behavior.ZoomChart &&
 						(!ChartUtilities.PointWithinRect(this.chartAreaRect, tl) || !ChartUtilities.PointWithinRect(this.chartAreaRect, br)))
+					{
+						res++;
 						continue;
+					}
 
 					var zeroLevel = 0d;
-					// res counts only the bars drawn so far; skipped bars do not advance it, so
-					// progress values, colours and annotation indices shift after a clipped bar.
+					// res counts skipped bars too, so it stays the data index for progress values,
+					// colours and annotation indices.
 					if (barSer.progressValues.Count > res)
 						zeroLevel = barSer.progressValues[res];
 					Bar newBar = new Bar();
@@ -615,7 +618,7 @@ namespace MindFusion.Charting.Silverlight
 			{
 				var propInfo = data.GetType().GetProperty(barInnerLabelSeries.InnerLabelPath);
 				if (propInfo != null)
-					labelValue = propInfo.GetValue(data, null).ToString();
+					labelValue = Convert.ToString(propInfo.GetValue(data, null));
 				else
 					labelValue = data.ToString();
 			}
@@ -640,7 +643,7 @@ namespace MindFusion.Charting.Silverlight
 			{
 				var propInfo = data.GetType().GetProperty(barTopLabelSeries.TopLabelPath);
 				if (propInfo != null)
-					labelValue = propInfo.GetValue(data, null).ToString();
+					labelValue = Convert.ToString(propInfo.GetValue(data, null));
 				else
 					labelValue = data.ToString();
 			}
@@ -1466,8 +1469,8 @@ namespace MindFusion.Charting.Silverlight
 
 		/// <summary>
 		/// Dragging writes the unmapped coordinate back to the data: XData for horizontal charts,
-		/// YData for vertical ones. The indices come from findBar over the same BarSeries list, so
-		/// seriesIndex and barIndex address that list and the bars list order.
+		/// YData for vertical ones. seriesIndex comes from findBar over the same BarSeries list, and
+		/// the bar's BarIndex is its data index even when earlier bars were skipped.
 		/// </summary>
 		internal override void MoveBarValue(Point from, Point to)
 		{
@@ -1483,13 +1486,13 @@ namespace MindFusion.Charting.Silverlight
 					// it was.
 					double xValue = this.UnmapX(to.X);
 					BarSeries horizontalSeries = barSeries[seriesIndex];
-					horizontalSeries.XData[barIndex] = xValue;
+					horizontalSeries.XData[bar.BarIndex] = xValue;
 					return;
 				}
 
 				double yValue = this.UnmapY(to.Y);
 				BarSeries verticalSeries = barSeries[seriesIndex];
-				verticalSeries.YData[barIndex] = yValue;
+				verticalSeries.YData[bar.BarIndex] = yValue;
 			}
 		}
 	}

@@ -134,6 +134,9 @@ namespace MindFusion.Charting.Silverlight
             // Subscribing here keeps each annotation's change event hooked for as long as it stays
             // in the collection.
             annotations.CollectionChanged += new NotifyCollectionChangedEventHandler(_annotations_CollectionChanged);
+            Progress = new List<double>();
+            InnerLabel = new StringCollection();
+            TopLabel = new StringCollection();
         }
 
         /// <summary>

@@ -79,9 +79,10 @@ namespace MindFusion.Charting.Silverlight
             {
                 crossingPoint = new Point(Xintersection, yintersection);
                 // The point lies on a segment when its distances to the two ends add up to the
-                // segment length, within a tolerance of 1e-5. For example, on a segment of length
-                // 10, a point 4 from one end and 6 from the other passes.
-                if (Math.Abs(l1.length - (DistanceBetweenPoints(crossingPoint, START1) + DistanceBetweenPoints(crossingPoint, END1))) <= 0.00001 && Math.Abs(l2.length - (DistanceBetweenPoints(crossingPoint, START2) + DistanceBetweenPoints(crossingPoint, END2))) <= 0.00001)
+                // segment length, within 1e-5 of that length, as the distances are floats. For
+                // example, on a segment of length 10, a point 4 from one end and 6 from the other
+                // passes.
+                if (Math.Abs(l1.length - (DistanceBetweenPoints(crossingPoint, START1) + DistanceBetweenPoints(crossingPoint, END1))) <= 0.00001 * l1.length && Math.Abs(l2.length - (DistanceBetweenPoints(crossingPoint, START2) + DistanceBetweenPoints(crossingPoint, END2))) <= 0.00001 * l2.length)
                     return true;
                 else return false;
             }
@@ -137,7 +138,7 @@ namespace MindFusion.Charting.Silverlight
             if (!isParallel)
             {
                 Point crossingPoint = new Point(Xintersection, yintersection);
-                if (Math.Abs(l1.length - (DistanceBetweenPoints(crossingPoint, START1) + DistanceBetweenPoints(crossingPoint, END1))) <= 0.00001 && Math.Abs(l2.length - (DistanceBetweenPoints(crossingPoint, START2) + DistanceBetweenPoints(crossingPoint, END2))) <= 0.00001)
+                if (Math.Abs(l1.length - (DistanceBetweenPoints(crossingPoint, START1) + DistanceBetweenPoints(crossingPoint, END1))) <= 0.00001 * l1.length && Math.Abs(l2.length - (DistanceBetweenPoints(crossingPoint, START2) + DistanceBetweenPoints(crossingPoint, END2))) <= 0.00001 * l2.length)
                     return true;
                 else return false;
             }

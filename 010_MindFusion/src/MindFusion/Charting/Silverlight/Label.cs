@@ -22,8 +22,7 @@ namespace MindFusion.Charting.Silverlight
         public Label(Rect rf, Pointer l) 
         { 
             _surface = rf.Height * rf.Width; _rctngl = rf; _line = l; _angleSgmnt = 0; 
-            // Must run after _ei is set, because DefineLblPos reads _ei.Rotation. In the two
-            // constructors without an ellipse, _ei is still null here.
+            // Without an ellipse, DefineLblPos takes the angle unrotated.
             DefineLblPos(l); _c = new Cursor(); 
             pieMark = false;
            
@@ -50,7 +49,7 @@ namespace MindFusion.Charting.Silverlight
         {
             // Sides follow the real angle after pie rotation: up to 180 is right, and below 90 or
             // above 270 is up.
-            double rl = CommonMethod.RealAngle(l.angle, _ei.Rotation);
+            double rl = _ei != null ? CommonMethod.RealAngle(l.angle, _ei.Rotation) : CommonMethod.RealAngle(l.angle);
             if (rl <= 180) _xlp = LblPos.Right; else _xlp = LblPos.Left; 
             if (rl < 90 || rl > 270) _ylp = LblPos.Up; else _ylp = LblPos.Down;
             // Labels near the vertical axis (45–145 and 215–315) are moved along X, and all others

@@ -123,8 +123,7 @@ namespace MindFusion.Charting.Silverlight
         }
         /// <summary>
         /// Each zone key is the upper bound of its half-open range, so 30 degrees maps to 45 and
-        /// exactly 45 maps to 90. The 270 range stops at 316 rather than 315, so 315.5 still maps
-        /// to 315; anything at or above 316, or negative, falls to 360.
+        /// exactly 45 maps to 90; anything at or above 315, or negative, falls to 360.
         /// </summary>
         private int Zone(double angle)
         {
@@ -135,7 +134,7 @@ namespace MindFusion.Charting.Silverlight
             else if (135d <= angle && angle < 180d) zone = 180;
             else if (180d <= angle && angle < 225d) zone = 225;
             else if (225d <= angle && angle < 270d) zone = 270;
-            else if (270d <= angle && angle < 316d) zone = 315;
+            else if (270d <= angle && angle < 315d) zone = 315;
             else zone = 360;
 
             return zone;

@@ -277,9 +277,10 @@ namespace MindFusion.Charting.Silverlight
 			}
 
 			// The baseline x range is taken from the previous series when it lies on the same X
-			// axis, else from this one, so the areas on an axis share the same horizontal span.
+			// axis and has values, else from this one, so the areas on an axis share the same
+			// horizontal span.
 			LineSeries lineSeriesDataPrevious = lineSeriesData;
-			if (i > 0 && IsOnX2Axis(Series[i-1] as LineSeries) == IsOnX2Axis(lineSeriesData))
+			if (i > 0 && (Series[i-1] as LineSeries).Capacity > 0 && IsOnX2Axis(Series[i-1] as LineSeries) == IsOnX2Axis(lineSeriesData))
 				lineSeriesDataPrevious = Series[i-1] as LineSeries;
 
 			double minX = 0;

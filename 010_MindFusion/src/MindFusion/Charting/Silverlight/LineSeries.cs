@@ -15,13 +15,14 @@ namespace MindFusion.Charting.Silverlight
     public class LineSeries : AxesSeries
     {
         /// <summary>
-        /// Each instance gets its own pair of lists, so brushes added to one series never show up
-        /// on another. The registered default for both properties is null.
+        /// Each instance gets its own lists, so brushes and labels added to one series never show
+        /// up on another. The registered default for both brush properties is null.
         /// </summary>
         public LineSeries()
         {
             ScatterStrokes = new BrushCollection();
             ScatterFills = new BrushCollection();
+            Labels = new StringCollection();
         }
 
         /// <summary>

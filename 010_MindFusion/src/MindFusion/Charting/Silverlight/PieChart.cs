@@ -121,8 +121,9 @@ namespace MindFusion.Charting.Silverlight
 				{
 					TextBlock label = series.outerLabelBlocks[i];
 					Size labelSize = ChartUtilities.CalculateLabelSize(label);
-					sizes[0, i] = labelSize.Height;
-					sizes[1, i] = labelSize.Width;
+					// Stored reversed, like the inner label sizes, to line up with the angle array.
+					sizes[0, series.outerLabelBlocks.Count - 1 - i] = labelSize.Height;
+					sizes[1, series.outerLabelBlocks.Count - 1 - i] = labelSize.Width;
 				}
 
 				List<Point> dest = new List<Point>();
@@ -435,9 +436,9 @@ namespace MindFusion.Charting.Silverlight
 			System.Reflection.PropertyInfo info = o.GetType ().GetProperty (series.OuterLabelPath);
 
 			// When the property is missing, the whole item's ToString is used. A property that
-			// returns null makes ToString throw.
+			// returns null gives an empty text.
 			if (info != null)
-				return info.GetValue (o, null).ToString ();
+				return Convert.ToString (info.GetValue (o, null));
 			else
 				return o.ToString ();
 		}
@@ -459,7 +460,7 @@ namespace MindFusion.Charting.Silverlight
 			System.Reflection.PropertyInfo info = o.GetType ().GetProperty (series.InnerLabelPath);
 
 			if (info != null)
-				return info.GetValue (o, null).ToString ();
+				return Convert.ToString (info.GetValue (o, null));
 			else
 				return o.ToString ();
 		}
@@ -533,7 +534,7 @@ namespace MindFusion.Charting.Silverlight
 
 			string y;
 			if (info != null)
-				y = info.GetValue (o, null).ToString ();
+				y = Convert.ToString (info.GetValue (o, null));
 			else
 				y = o.ToString ();
 

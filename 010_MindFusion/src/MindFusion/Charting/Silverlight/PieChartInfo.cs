@@ -97,10 +97,10 @@ namespace MindFusion.Charting.Silverlight
                 src += r;
 
             // The input may hold cumulative end angles or per-slice sizes. A total other than
-            // exactly 360 is read as cumulative and differenced; a total of 360 is read as sizes
-            // and accumulated in place. For example, {90,180,360} totals 630 and gives sizes
+            // 360 (within 0.00001) is read as cumulative and differenced; a total of 360 is read as
+            // sizes and accumulated in place. For example, {90,180,360} totals 630 and gives sizes
             // {90,90,180}, while {90,90,180} becomes ends {90,180,360}.
-            if (src != 360f)
+            if (Math.Abs(src - 360f) > 0.00001)
             {
                 dgr[0] = degree[0];
                 for (i = 1; i < degree.Length; i++)

@@ -88,15 +88,17 @@ namespace MindFusion.Charting.Silverlight
             Point StartPoint = ChartUtilities.ComputeCartesianCoordinate(StartAngleValue, ScaleFactor * RadiusXValue, ScaleFactor * RadiusYValue);
             StartPoint = ChartUtilities.OffsetPoint(StartPoint, CenterOffset.X, CenterOffset.Y);
 
-            Point SegmentPoint1 = ChartUtilities.ComputeCartesianCoordinate(StartAngleValue + SweepAngleValue, RadiusXValue * ScaleFactor, RadiusYValue * ScaleFactor);
+            // A full circle's arcs would start and end on one point and vanish, so the end stops
+            // just short of 360 degrees.
+            double EndAngle = StartAngleValue + Math.Min(SweepAngleValue, 359.99);
+            Point SegmentPoint1 = ChartUtilities.ComputeCartesianCoordinate(EndAngle, RadiusXValue * ScaleFactor, RadiusYValue * ScaleFactor);
             SegmentPoint1 = ChartUtilities.OffsetPoint(SegmentPoint1, CenterOffset.X, CenterOffset.Y);
             Point SegmentPoint2 = ChartUtilities.ComputeCartesianCoordinate(StartAngleValue, RadiusXValue, RadiusYValue);
             SegmentPoint2 = ChartUtilities.OffsetPoint(SegmentPoint2, CenterOffset.X, CenterOffset.Y);
-            Point SegmentPoint3 = ChartUtilities.ComputeCartesianCoordinate(StartAngleValue + SweepAngleValue, RadiusXValue, RadiusYValue);
+            Point SegmentPoint3 = ChartUtilities.ComputeCartesianCoordinate(EndAngle, RadiusXValue, RadiusYValue);
             SegmentPoint3 = ChartUtilities.OffsetPoint(SegmentPoint3, CenterOffset.X, CenterOffset.Y);
 
-            // Both arcs span the same sweep, so one large-arc flag serves both; a sweep of exactly
-            // 360 makes start and end coincide and the arcs vanish.
+            // Both arcs span the same sweep, so one large-arc flag serves both.
             bool IsLargeArc = SweepAngleValue > 180;
            
             if (this.DetachedValue >0  )

@@ -28,8 +28,7 @@ namespace MindFusion.Charting.Silverlight
 				typeof(PieSeries),
 				startAnglePropertyMetadata);
 
-			// The default DoubleCollection is created once here and is the value every PieSeries
-			// reads until it is given its own collection.
+			// The constructor gives each PieSeries its own Data, label and detached-piece collections.
 			PropertyMetadata dataPropertyMetadata = new PropertyMetadata(
 				new DoubleCollection(), new PropertyChangedCallback(OnDataChanged));
 			DataProperty = DependencyProperty.Register(
@@ -158,6 +157,10 @@ namespace MindFusion.Charting.Silverlight
 			this.outerLabelBlocks = new List<TextBlock>();
 			this.pieces = new List<PiePiece>();
 			this.center = new Point(0.0, 0.0);
+			Data = new DoubleCollection();
+			InnerLabel = new StringCollection();
+			OuterLabel = new StringCollection();
+			DetachedPiecesList = new DoubleCollection();
 		}
 
 		/// <summary>

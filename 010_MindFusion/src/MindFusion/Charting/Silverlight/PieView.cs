@@ -604,7 +604,6 @@ namespace MindFusion.Charting.Silverlight {
                                 }
                             }
                         }
-                        q++;
                         // The sector phases always raise count, so only a pass in the last phase
                         // with no moves can end the loop through count == 0.
                         count++;

@@ -115,6 +115,8 @@ namespace MindFusion.Charting.Silverlight
 			translate = new TranslateTransform();
 			transformGroup.Children.Add(translate);
 			TextBlock.RenderTransform = transformGroup;
+			// An angle set before the template also needs its centering translation.
+			InternalSetAngle(Angle);
 		}
 
 		/// <summary>

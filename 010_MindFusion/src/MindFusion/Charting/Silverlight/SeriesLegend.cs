@@ -53,7 +53,8 @@ namespace MindFusion.Charting.Silverlight
         {
             SeriesLegend legend = (SeriesLegend)d;
             StringCollection items = e.NewValue as StringCollection;
-            legend.initializeLabelsItems(items);
+            if (items != null)
+                legend.initializeLabelsItems(items);
         }
 
         /// <summary>
@@ -63,7 +64,8 @@ namespace MindFusion.Charting.Silverlight
         {
             SeriesLegend legend = (SeriesLegend)d;
             BrushCollection items = e.NewValue as BrushCollection;
-            legend.initializeBrushItems(items);
+            if (items != null)
+                legend.initializeBrushItems(items);
         }
 
         /// <summary>

@@ -358,8 +358,7 @@ namespace MindFusion.Charting.Silverlight
 			if (angle > 45.0 && angle <= 135.0)
 			{
 				location.Y += labelOffset;
-				// In the lower band the label shifts right by half its width instead of centring.
-				location.X += labelSize.Width / 2.0;
+				location.X -= labelSize.Width / 2.0;
 			}
 			else if (angle > 135.0 && angle <= 255)
 			{
@@ -619,12 +618,11 @@ namespace MindFusion.Charting.Silverlight
 		// Helper function that compares 2 points only by X coordinate
 		public static int ComparePointsByX(Point p1, Point p2)
 		{
-			// Sorts in descending order of X. Differences between 0 and 0.01 in either direction
-			// return 1, so the ordering is not symmetric for near-equal points.
+			// Sorts in ascending order of X.
 			if (p2.X - p1.X == 0)
 				return 0;
 
-			if (p2.X - p1.X > 0.01)
+			if (p2.X - p1.X > 0)
 				return -1;
 
 			return 1;
