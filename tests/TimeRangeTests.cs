@@ -24,5 +24,12 @@ namespace Tests
             ranges.Add(new TimeRange(10, 0, 11, 0));
             Assert.Equal("09:00:00...17:00:00", Assert.Single(ranges).ToString());
         }
+
+        [Fact]
+        public void EqualRangesAreOneKey()
+        {
+            var set = new System.Collections.Generic.HashSet<TimeRange> { new TimeRange(9, 0, 17, 0), new TimeRange(9, 0, 17, 0) };
+            Assert.Single(set);
+        }
     }
 }

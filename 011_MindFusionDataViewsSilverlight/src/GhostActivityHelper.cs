@@ -168,7 +168,7 @@ namespace MindFusion.DataViews.Silverlight
 			nb.X = b.X;
 			nb.Y = b.Y;
 
-			return nb.Contains(p);
+			return nb.Contains(p) && p.X < nb.Right;
 		}
 
 		/// <summary>

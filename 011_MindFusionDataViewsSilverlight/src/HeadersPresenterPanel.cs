@@ -50,9 +50,9 @@ public class HeadersPresenterPanel : Panel
 	protected override Size ArrangeOverride(Size finalSize)
 	{
 		ScheduleGrid grid = Utilities.FindVisualAncestor<ScheduleGrid>(this);
-		// Inside a schedule grid only the first child is arranged, filling the whole panel; the
-		// rest are not placed here.
-		if (grid != null)
+		// Inside a schedule grid only the first child, if any, is arranged, filling the whole
+		// panel; the rest are not placed here.
+		if (grid != null && Children.Count > 0)
 			Children[0].Arrange(new Rect(0, 0, finalSize.Width, finalSize.Height));
 		else
 		{

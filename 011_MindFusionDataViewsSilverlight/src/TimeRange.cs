@@ -201,8 +201,7 @@ namespace MindFusion.DataViews.Silverlight
 
         public override int GetHashCode()
         {
-            // This is the reference-based hash, so two equal ranges can give different hash codes.
-            return base.GetHashCode();
+            return First.GetHashCode() ^ Second.GetHashCode();
         }
 
         #region IComparable Members

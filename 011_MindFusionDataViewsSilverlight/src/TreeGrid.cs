@@ -125,9 +125,10 @@ namespace MindFusion.DataViews.Silverlight
                     node.Header = item;
                     node.DataContext = item;
                    
-                    // Children come from the template's ItemsSource binding evaluated against the
-                    // item set as DataContext just above.
-                    node.SetBinding(TreeNode.ItemsSourceProperty, hdt.ItemsSource);
+                    // Children come from the template's ItemsSource binding, if it has one, evaluated
+                    // against the item set as DataContext just above.
+                    if (hdt.ItemsSource != null)
+                        node.SetBinding(TreeNode.ItemsSourceProperty, hdt.ItemsSource);
                     // Grandchildren use the nested ItemTemplate, whereas data rows keep the
                     // parent's template.
                     node.ItemTemplate = hdt.ItemTemplate;
