@@ -212,8 +212,6 @@ namespace MindFusion.Scheduling.Silverlight.Export
 
               style.Border = excelBorder;
             }
-            else if (style.Border != null)
-              style.Border = null;
 
             cell.Style = style;
           }
