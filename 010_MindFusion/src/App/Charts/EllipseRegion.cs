@@ -1,5 +1,6 @@
 namespace App.Charts
 {
+    using System;
     using System.Windows;
 
     /// <summary>
@@ -122,8 +123,8 @@ namespace App.Charts
         }
 
         /// <summary>
-        /// Only the four corners are tested. A rectangle that crosses the ellipse without any
-        /// corner inside it reports no intersection.
+        /// The four corners and the rectangle's point nearest the centre are tested, so a rectangle
+        /// that crosses the ellipse without any corner inside it still intersects it.
         /// </summary>
         public bool IntersectWith(Rect rf) // check if any corner of the rect is within the ellipse
         {
@@ -131,7 +132,8 @@ namespace App.Charts
                 if (!this.Contain(new Point(rf.X + rf.Width, rf.Y)))
                     if (!this.Contain(new Point(rf.X, rf.Y + rf.Height)))
                         if (!this.Contain(new Point(rf.X + rf.Width, rf.Y + rf.Height)))
-                            return false;
+                            if (!this.Contain(new Point(Math.Max(rf.X, Math.Min(Center.X, rf.Right)), Math.Max(rf.Y, Math.Min(Center.Y, rf.Bottom)))))
+                                return false;
             return true;
         }
     }

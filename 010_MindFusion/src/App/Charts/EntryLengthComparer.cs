@@ -41,9 +41,7 @@ namespace App.Charts
             PieLabel _y = y;
             float lengthX = _x.Link.length;
             float lengthY = _y.Link.length;
-            // The enum names are inverted. Descending compares x to y, giving ascending order,
-            // while the default Ascending gives the reverse.
-            if (this.sortOrder == EntryLengthComparer.SortOrder.Descending)
+            if (this.sortOrder == EntryLengthComparer.SortOrder.Ascending)
                 return Comparer<float>.Default.Compare(lengthX, lengthY);
 
             return Comparer<float>.Default.Compare(lengthY, lengthX);

@@ -31,9 +31,8 @@ namespace App.Charts {
             double K1, K2, PX, PY;
             Point Pnt1 = Line1.beginPnt, Pnt2 = Line1.endPnt, Pnt3 = Line2.beginPnt, Pnt4 = Line2.endPnt;
             // Both vertical, or both horizontal, count as no crossing even when the segments
-            // overlap. The third test rejects any pair where the first begin point and second
-            // begin point share X and the end points share Y.
-            if ( ( Pnt1.X == Pnt2.X && Pnt3.X == Pnt4.X ) || ( Pnt1.Y == Pnt2.Y && Pnt3.Y == Pnt4.Y ) || ( Pnt1.X == Pnt3.X && Pnt2.Y == Pnt4.Y ) ) {
+            // overlap.
+            if ( ( Pnt1.X == Pnt2.X && Pnt3.X == Pnt4.X ) || ( Pnt1.Y == Pnt2.Y && Pnt3.Y == Pnt4.Y ) ) {
                 //不存在交点
                 return false;
             }
@@ -82,7 +81,7 @@ namespace App.Charts {
             Boolean flag = false;
             double K1, K2, PX, PY;
             Point Pnt1 = Line1.beginPnt, Pnt2 = Line1.endPnt, Pnt3 = Line2.beginPnt, Pnt4 = Line2.endPnt, InterP;
-            if ( ( Pnt1.X == Pnt2.X && Pnt3.X == Pnt4.X ) || ( Pnt1.Y == Pnt2.Y && Pnt3.Y == Pnt4.Y ) || ( Pnt1.X == Pnt3.X && Pnt2.Y == Pnt4.Y ) ) {
+            if ( ( Pnt1.X == Pnt2.X && Pnt3.X == Pnt4.X ) || ( Pnt1.Y == Pnt2.Y && Pnt3.Y == Pnt4.Y ) ) {
                 //不存在交点
                 return false;
             }

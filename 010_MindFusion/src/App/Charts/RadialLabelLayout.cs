@@ -153,8 +153,9 @@ namespace App.Charts
                 }
 
                 // The wrap test below uses raw angles plus rotation, not normalized ones, so it
-                // can see a slice crossing 0 or 360.
-                previousAngle = angles[previous] + ellipse.Rotation;
+                // can see a slice crossing 0 or 360. The first slice starts one turn before the last
+                // slice's end.
+                previousAngle = (index == 0 ? angles[previous] - 360 : angles[previous]) + ellipse.Rotation;
                 currentAngle = angles[index] + ellipse.Rotation;
 
                 if ((previousAngle < 360 && currentAngle > 360) || (previousAngle < 0 && currentAngle > 0))

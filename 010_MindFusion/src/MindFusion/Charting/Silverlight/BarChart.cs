@@ -37,7 +37,7 @@ namespace MindFusion.Charting.Silverlight
 		/// <summary>
 		/// Gets or sets the thickness of the bar series as a portion of the available space. Values should range from 0 to 1.
 		/// </summary>
-		[DefaultValue(BarType.Vertical)]
+		[DefaultValue(0.8)]
 		[Description("Gets or sets the thickness of the bar series as a portion of the available space. Values should range from 0 to 1.")]
 		[Category("Appearance")]
 		public double SeriesWidth
@@ -428,9 +428,8 @@ namespace MindFusion.Charting.Silverlight
 				}
 				if (annotation.Label.Length > 0)
 				{
-					// The label uses the chart's FontStyle, not the fontStyle argument.
 					var textBlock = ChartUtilities.CreateLabel(
-						annotation.Label, fontFamily, fontSize, this.FontStyle, fontWeight);
+						annotation.Label, fontFamily, fontSize, fontStyle, fontWeight);
 					var labelSize = ChartUtilities.CalculateLabelSize(textBlock);
 					var verticalOffset = ((barLength - labelSize.Height) / 2);
 

@@ -216,9 +216,8 @@ namespace MindFusion.Charting.Silverlight
 
             else if (TopLabelType == LabelType.Percents)
             {
-                // Percentages are shares of the total of the same axis data. If the total is zero,
-                // the division gives infinity or NaN, and the integer cast of that result is not a
-                // meaningful percentage.
+                // Percentages are shares of the total of the same axis data. A total of zero gives
+                // 0% for every bar.
                 double sum = 0;
 
                 if (isVertical == true)
@@ -232,7 +231,7 @@ namespace MindFusion.Charting.Silverlight
                 {
                     foreach (double item in XData)
                     {
-                        double result = item / sum;
+                        double result = sum != 0 ? item / sum : 0;
                         result = result * 100;
 
                         // The cast truncates toward zero, so values 1, 1, 1 give "33%" three times
@@ -246,7 +245,7 @@ namespace MindFusion.Charting.Silverlight
                 {
                     foreach (double item in YData)
                     {
-                        double result = item / sum;
+                        double result = sum != 0 ? item / sum : 0;
                         result = result * 100;
 
                         int intResult = (int)result;
@@ -306,7 +305,7 @@ namespace MindFusion.Charting.Silverlight
                 {
                     foreach (double item in XData)
                     {
-                        double result = item / sum;
+                        double result = sum != 0 ? item / sum : 0;
                         result = result * 100;
 
                         // Truncation, not rounding: 2 of 3 gives 66.66 and shows as "66%".
@@ -319,7 +318,7 @@ namespace MindFusion.Charting.Silverlight
                 {
                     foreach (double item in YData)
                     {
-                        double result = item / sum;
+                        double result = sum != 0 ? item / sum : 0;
                         result = result * 100;
 
                         int intResult = (int)result;
@@ -339,7 +338,7 @@ namespace MindFusion.Charting.Silverlight
 
         /// <summary>
         /// Converts every Progress entry to a double through its string form. Entries that fail to
-        /// parse are skipped, so later progress values shift to earlier bars.
+        /// parse count as 100, as unparsed bound progress does, so each value stays with its bar.
         /// </summary>
         internal void ParseProgressValues()
         {
@@ -354,7 +353,7 @@ namespace MindFusion.Charting.Silverlight
                     double value = double.Parse(item.ToString());
                     progressValues.Add(value);
                 }
-                catch (Exception) { }
+                catch (Exception) { progressValues.Add(100); }
             }
         }
 

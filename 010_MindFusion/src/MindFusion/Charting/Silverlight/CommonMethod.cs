@@ -39,12 +39,10 @@ namespace MindFusion.Charting.Silverlight
             Point START2 = l2.beginPnt;
             Point END2 = l2.endPnt;
 
-            // Rejects pairs where both segments are vertical, both are horizontal, or they share a
-            // starting X and an ending Y. Without this guard the slope divisions below could
-            // divide by zero on both sides.
+            // Rejects pairs where both segments are vertical or both are horizontal. Without this
+            // guard the slope divisions below could divide by zero on both sides.
             if (!((START1.X != END1.X || START2.X != END2.X) &&
-                (START1.Y != END1.Y || START2.Y != END2.Y) &&
-                (START1.X != START2.X || END1.Y != END2.Y)))
+                (START1.Y != END1.Y || START2.Y != END2.Y)))
                 return false;
 
 
@@ -103,10 +101,7 @@ namespace MindFusion.Charting.Silverlight
 
             if (START1.X != END1.X || START2.X != END2.X)
                 if (START1.Y != END1.Y || START2.Y != END2.Y)
-                    if (START1.X != START2.X || END1.Y != END2.Y)
-                    { }
-                    else
-                        return false;
+                { }
                 else
                     return false;
             else

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 
 namespace MindFusion.Charting.Silverlight
@@ -115,15 +116,16 @@ namespace MindFusion.Charting.Silverlight
         }
 
         /// <summary>
-        /// Tests only the four corners, so a rectangle crossing the ellipse with every corner
-        /// outside, such as a thin bar through the centre, reports no intersection.
+        /// Tests the four corners and the rectangle's point nearest the centre, so a thin bar
+        /// through the ellipse with every corner outside still intersects it.
         /// </summary>
         public bool IntersectWith(Rect rf)
         {
             if (!Contain(new Point(rf.X, rf.Y))
                 && !Contain(new Point(rf.X + rf.Width, rf.Y))
                 && !Contain(new Point(rf.X, rf.Y + rf.Height))
-                && !Contain(new Point(rf.X + rf.Width, rf.Y + rf.Height)))
+                && !Contain(new Point(rf.X + rf.Width, rf.Y + rf.Height))
+                && !Contain(new Point(Math.Max(rf.X, Math.Min(Center.X, rf.Right)), Math.Max(rf.Y, Math.Min(Center.Y, rf.Bottom)))))
                 return false;
             return true;
         }

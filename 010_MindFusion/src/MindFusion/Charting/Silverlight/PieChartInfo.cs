@@ -159,7 +159,8 @@ namespace MindFusion.Charting.Silverlight
                 if (labellwdt < 180 && lblhgh > 180)
                     yShift = labelwdth / 2;
 
-                labellwdt = degree[idxOfVertex] + ei.Rotation;
+                // For the wrap test the first slice starts one turn before the last slice's end.
+                labellwdt = (j == 0 ? degree[idxOfVertex] - 360 : degree[idxOfVertex]) + ei.Rotation;
                 lblhgh = degree[j] + ei.Rotation;
                 if ((labellwdt < 360 && lblhgh > 360) || (labellwdt < 0 && lblhgh > 0))
                     yShift = labelwdth / 2;

@@ -174,7 +174,7 @@ namespace MindFusion.Charting.Silverlight
             path.StrokeEndLineCap = StrokeEndLineCap;
             path.StrokeLineJoin = StrokeLineJoin;
             path.StrokeMiterLimit = StrokeMiterLimit;
-            path.StrokeEndLineCap = StrokeEndLineCap;
+            path.StrokeStartLineCap = StrokeStartLineCap;
 
             // The tag lets hit testing on the shape find this slice.
             path.Tag = this;

@@ -21,9 +21,7 @@ namespace MindFusion.Charting.Silverlight
 
         protected internal override void OnMouseLeftButtonDown(Point mousePosition)
         {
-            // The start point is recorded even when the press falls outside the plot area; the
-            // button-up handler then still zooms, even though no rectangle is shown.
-            base.OnMouseLeftButtonDown(mousePosition);
+            // A press outside the plot area records no start point.
             Rect plotAreaRect = this.Chart._plotAreaRect;
             if (!plotAreaRect.Contains(new Point(mousePosition.X, mousePosition.Y)))
                 return;
