@@ -101,7 +101,6 @@ namespace MindFusion.UI.Silverlight
             {
                 this.MainGrid.Children.Clear();
 
-                String lang = Language;
                 System.Globalization.CultureInfo cultureInfo = LanguageCulture;
                 DayOfWeek firstDayOfWeek = cultureInfo.DateTimeFormat.FirstDayOfWeek;
              
