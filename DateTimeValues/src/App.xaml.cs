@@ -1,6 +1,5 @@
 namespace DateTimeValues
 {
-    using Microsoft.VisualBasic.CompilerServices;
     using System;
     using System.Diagnostics;
     using System.Windows;
@@ -58,12 +57,10 @@ namespace DateTimeValues
                 str = str.Replace('"', '\'').Replace("\r\n", @"\n");
                 HtmlPage.Window.Eval("throw new Error(\"Unhandled Error in Silverlight Application " + str + "\");");
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 // Any failure while reporting is dropped, so this handler never raises a second
                 // error.
-                ProjectData.SetProjectError(exception);
-                ProjectData.ClearProjectError();
             }
         }
     }

@@ -18,106 +18,90 @@ namespace DateTimeValues
         public MainPage()
         {
             // A single shadow effect instance is shared by both series.
-            DropShadowEffect element = new DropShadowEffect();
-            element.Opacity = 0.7;
-            element.ShadowDepth = 3.0;
+            DropShadowEffect shadow = new DropShadowEffect();
+            shadow.Opacity = 0.7;
+            shadow.ShadowDepth = 3.0;
             // This must run before LineChart1 is used, because that field is only set by FindName
             // inside InitializeComponent.
             this.InitializeComponent();
             this.LineChart1.Title = "Profit/Loss";
             this.LineChart1.TitleFontSize = 18.0;
-            LineSeries item = new LineSeries();
-            item.Effect = element;
-            this.LineChart1.Series.Add(item);
-            item.Strokes.Add(new SolidColorBrush(Colors.Red));
-            item.StrokeThickness = 2.0;
-            item.ScatterType = ScatterType.Triangle;
-            item.ScatterSize = 12.0;
-            item.ScatterFills.Add(new SolidColorBrush(Color.FromArgb(0xff, 240, 190, 190)));
-            item.ScatterStrokes.Add(new SolidColorBrush(Colors.Red));
+            LineSeries series1 = new LineSeries();
+            series1.Effect = shadow;
+            this.LineChart1.Series.Add(series1);
+            series1.Strokes.Add(new SolidColorBrush(Colors.Red));
+            series1.StrokeThickness = 2.0;
+            series1.ScatterType = ScatterType.Triangle;
+            series1.ScatterSize = 12.0;
+            series1.ScatterFills.Add(new SolidColorBrush(Color.FromArgb(255, 240, 190, 190)));
+            series1.ScatterStrokes.Add(new SolidColorBrush(Colors.Red));
             // Dash lengths are multiples of StrokeThickness. With a thickness of 2, the pattern
             // 4,1 draws 8-pixel dashes with 2-pixel gaps.
-            item.StrokeDashArray = new DoubleCollection();
-            item.StrokeDashArray.Add((double)4.0);
-            item.StrokeDashArray.Add((double)1.0);
-            DateTime time = new DateTime(0x7eb, 3, 0x1f);
-            DateTime time2 = new DateTime(0x7eb, 4, 30);
-            DateTime time3 = new DateTime(0x7eb, 5, 0x1f);
-            DateTime time4 = new DateTime(0x7eb, 6, 30);
-            DateTime time5 = new DateTime(0x7eb, 7, 0x1f);
-            DateTime time6 = new DateTime(0x7eb, 8, 0x1f);
-            DateTime time7 = new DateTime(0x7eb, 9, 30);
-            DateTime time8 = new DateTime(0x7eb, 10, 0x1f);
+            series1.StrokeDashArray = new DoubleCollection();
+            series1.StrokeDashArray.Add(4.0);
+            series1.StrokeDashArray.Add(1.0);
             // XData[i] pairs with YData[i]. Both lists hold eight points, and the two counts must
             // stay equal whenever points change.
-            item.XData.Clear();
+            series1.XData.Clear();
             // ToOADate turns each date into an OLE Automation day count, which is the number the
             // date axes plot.
-            item.XData.Add(time.ToOADate());
-            item.XData.Add(time2.ToOADate());
-            item.XData.Add(time3.ToOADate());
-            item.XData.Add(time4.ToOADate());
-            item.XData.Add(time5.ToOADate());
-            item.XData.Add(time6.ToOADate());
-            item.XData.Add(time7.ToOADate());
-            item.XData.Add(time8.ToOADate());
-            item.YData = new DoubleCollection();
-            item.YData.Add((double)228.0);
-            item.YData.Add((double)213.0);
-            item.YData.Add((double)-34.0);
-            item.YData.Add((double)-56.0);
-            item.YData.Add((double)109.0);
-            item.YData.Add((double)-40.0);
-            item.YData.Add((double)-69.0);
-            item.YData.Add((double)38.0);
+            series1.XData.Add(new DateTime(2027, 3, 31).ToOADate());
+            series1.XData.Add(new DateTime(2027, 4, 30).ToOADate());
+            series1.XData.Add(new DateTime(2027, 5, 31).ToOADate());
+            series1.XData.Add(new DateTime(2027, 6, 30).ToOADate());
+            series1.XData.Add(new DateTime(2027, 7, 31).ToOADate());
+            series1.XData.Add(new DateTime(2027, 8, 31).ToOADate());
+            series1.XData.Add(new DateTime(2027, 9, 30).ToOADate());
+            series1.XData.Add(new DateTime(2027, 10, 31).ToOADate());
+            series1.YData = new DoubleCollection();
+            series1.YData.Add(228.0);
+            series1.YData.Add(213.0);
+            series1.YData.Add(-34.0);
+            series1.YData.Add(-56.0);
+            series1.YData.Add(109.0);
+            series1.YData.Add(-40.0);
+            series1.YData.Add(-69.0);
+            series1.YData.Add(38.0);
             LineSeries series2 = new LineSeries();
-            series2.Effect = element;
+            series2.Effect = shadow;
             series2.Strokes.Add(new SolidColorBrush(Colors.Blue));
             series2.StrokeThickness = 2.0;
             series2.ScatterType = ScatterType.InvertedTriangle;
             series2.ScatterSize = 12.0;
-            series2.ScatterFills.Add(new SolidColorBrush(Color.FromArgb(0xff, 190, 0xd6, 0xf2)));
+            series2.ScatterFills.Add(new SolidColorBrush(Color.FromArgb(255, 190, 214, 242)));
             series2.ScatterStrokes.Add(new SolidColorBrush(Colors.Blue));
             // The pattern 3,1,0.5,1 alternates a dash and a dot, which sets this line apart from
             // the first series' plain dashes.
             series2.StrokeDashArray = new DoubleCollection();
-            series2.StrokeDashArray.Add((double)3.0);
-            series2.StrokeDashArray.Add((double)1.0);
+            series2.StrokeDashArray.Add(3.0);
+            series2.StrokeDashArray.Add(1.0);
             series2.StrokeDashArray.Add(0.5);
-            series2.StrokeDashArray.Add((double)1.0);
-            DateTime time9 = new DateTime(0x7ec, 1, 15);
-            DateTime time10 = new DateTime(0x7ec, 1, 0x1f);
-            DateTime time11 = new DateTime(0x7ec, 3, 10);
-            DateTime time12 = new DateTime(0x7ec, 3, 0x1f);
-            DateTime time13 = new DateTime(0x7ec, 4, 10);
-            DateTime time14 = new DateTime(0x7ec, 4, 0x19);
-            DateTime time15 = new DateTime(0x7ec, 4, 30);
-            DateTime time16 = new DateTime(0x7ec, 5, 2);
+            series2.StrokeDashArray.Add(1.0);
             // This series fills X2Data rather than XData, so it is placed against the secondary
             // date axis set up below. Its dates therefore need not overlap the first series.
-            series2.X2Data.Add(time9.ToOADate());
-            series2.X2Data.Add(time10.ToOADate());
-            series2.X2Data.Add(time11.ToOADate());
-            series2.X2Data.Add(time12.ToOADate());
-            series2.X2Data.Add(time13.ToOADate());
-            series2.X2Data.Add(time14.ToOADate());
-            series2.X2Data.Add(time15.ToOADate());
-            series2.X2Data.Add(time16.ToOADate());
+            series2.X2Data.Add(new DateTime(2028, 1, 15).ToOADate());
+            series2.X2Data.Add(new DateTime(2028, 1, 31).ToOADate());
+            series2.X2Data.Add(new DateTime(2028, 3, 10).ToOADate());
+            series2.X2Data.Add(new DateTime(2028, 3, 31).ToOADate());
+            series2.X2Data.Add(new DateTime(2028, 4, 10).ToOADate());
+            series2.X2Data.Add(new DateTime(2028, 4, 25).ToOADate());
+            series2.X2Data.Add(new DateTime(2028, 4, 30).ToOADate());
+            series2.X2Data.Add(new DateTime(2028, 5, 2).ToOADate());
             series2.YData = new DoubleCollection();
-            series2.YData.Add((double)128.0);
-            series2.YData.Add((double)113.0);
-            series2.YData.Add((double)134.0);
-            series2.YData.Add((double)156.0);
-            series2.YData.Add((double)-45.0);
-            series2.YData.Add((double)109.0);
-            series2.YData.Add((double)88.0);
-            series2.YData.Add((double)-54.0);
+            series2.YData.Add(128.0);
+            series2.YData.Add(113.0);
+            series2.YData.Add(134.0);
+            series2.YData.Add(156.0);
+            series2.YData.Add(-45.0);
+            series2.YData.Add(109.0);
+            series2.YData.Add(88.0);
+            series2.YData.Add(-54.0);
             this.LineChart1.Series.Add(series2);
             this.LineChart1.X2AxisSettings.ValueFormat = ValueFormat.DateTime;
-            DateTime x2Min = new DateTime(0x7ec, 1, 1);
+            DateTime x2Min = new DateTime(2028, 1, 1);
             // The maximum lies after the last X2Data point, so that point stays inside the axis
             // range.
-            DateTime x2Max = new DateTime(0x7ec, 5, 7);
+            DateTime x2Max = new DateTime(2028, 5, 7);
             this.LineChart1.X2AxisSettings.MinValue = x2Min.ToOADate();
             this.LineChart1.X2AxisSettings.MaxValue = x2Max.ToOADate();
             this.LineChart1.X2AxisSettings.LabelFormat = "MMMM dd";
@@ -134,10 +118,10 @@ namespace DateTimeValues
             this.LineChart1.X2AxisSettings.LabelStroke = new SolidColorBrush(Colors.Blue);
             this.LineChart1.X2AxisSettings.TitleStroke = new SolidColorBrush(Colors.Blue);
             this.LineChart1.XAxisSettings.ValueFormat = ValueFormat.DateTime;
-            DateTime xMin = new DateTime(0x7eb, 3, 1);
+            DateTime xMin = new DateTime(2027, 3, 1);
             // xMax equals the last XData date, so that point sits exactly on the right edge of the
             // axis.
-            DateTime xMax = new DateTime(0x7eb, 10, 0x1f);
+            DateTime xMax = new DateTime(2027, 10, 31);
             this.LineChart1.XAxisSettings.MinValue = xMin.ToOADate();
             this.LineChart1.XAxisSettings.MaxValue = xMax.ToOADate();
             this.LineChart1.XAxisSettings.LabelFormat = "MMMM dd";
@@ -151,7 +135,7 @@ namespace DateTimeValues
             this.LineChart1.XAxisSettings.TitleStroke = new SolidColorBrush(Colors.Red);
             // Y values run from -69 to 228, so a step of 30 gives about ten gridlines across that
             // range.
-            this.LineChart1.YAxisSettings.Interval = (double)30.0;
+            this.LineChart1.YAxisSettings.Interval = 30.0;
             this.LineChart1.YAxisSettings.Title = "USD, in Mlns.";
         }
 
