@@ -923,7 +923,7 @@ namespace App.Charts
                 {
                     foreach (PieLabel l in crossd2side)
                     {
-                        if (l.IntersectWithLable(lp))
+                        if (l.IntersectWithLabel(lp))
                             lbl.CrossInfo.CrossedNext.Add(l);
                     }
                     lp = crossd2side[0];
@@ -941,7 +941,7 @@ namespace App.Charts
                 {
                     foreach (PieLabel l in crssdDgrLbls1)
                     {
-                        if (l.IntersectWithLable(lp))
+                        if (l.IntersectWithLabel(lp))
                             lbl.CrossInfo.CrossedPrvs.Add(l);
                     }
                     lp = crssdDgrLbls1[0];
@@ -1004,7 +1004,7 @@ namespace App.Charts
             {
                 foreach (PieLabel l in crossd2side)
                 {
-                    if (l.IntersectWithLable(lp))
+                    if (l.IntersectWithLabel(lp))
                         lbl.CrossInfo.CrossedNext.Add(l);
                 }
                 lp = crossd2side[0];
@@ -1028,7 +1028,7 @@ namespace App.Charts
             {
                 foreach (PieLabel l in crssdDgrLbls1)
                 {
-                    if (l.IntersectWithLable(lp))
+                    if (l.IntersectWithLabel(lp))
                         lbl.CrossInfo.CrossedPrvs.Add(l);
                 }
                 lp = crssdDgrLbls1[0];

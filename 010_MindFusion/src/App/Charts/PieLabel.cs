@@ -139,7 +139,7 @@ namespace App.Charts{
         /// Against a label whose slice is pulled out, the test is whether this label cuts the
         /// pulled-out slice's outline instead of a plain rectangle overlap.
         /// </summary>
-        public bool IntersectWithLable(PieLabel l)
+        public bool IntersectWithLabel(PieLabel l)
         {
             bool intersection = false;
 

@@ -45,7 +45,7 @@ namespace MindFusion.Charting.Silverlight
         Positive,
     }
 
-    enum MoveDrctn
+    enum MoveDirection
     { 
         X = 0,
         Y,

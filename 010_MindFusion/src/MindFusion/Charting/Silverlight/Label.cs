@@ -15,7 +15,7 @@ namespace MindFusion.Charting.Silverlight
         private Cursor _c;
         private LblPos _xlp;
         private LblPos _ylp;
-        private MoveDrctn _md;
+        private MoveDirection _md;
         private EllipseInfo _ei;
         private bool pieMark;
         
@@ -54,11 +54,11 @@ namespace MindFusion.Charting.Silverlight
             if (rl < 90 || rl > 270) _ylp = LblPos.Up; else _ylp = LblPos.Down;
             // Labels near the vertical axis (45–145 and 215–315) are moved along X, and all others
             // along Y.
-            if (((45 <= rl && rl <= 145) || (215 <= rl && rl <= 315))) _md = MoveDrctn.X; else _md = MoveDrctn.Y;
+            if (((45 <= rl && rl <= 145) || (215 <= rl && rl <= 315))) _md = MoveDirection.X; else _md = MoveDirection.Y;
  
         }
 
-        public bool IntersectWithLable(Label l)
+        public bool IntersectWithLabel(Label l)
         {
             bool result = false;
 
@@ -189,7 +189,7 @@ namespace MindFusion.Charting.Silverlight
             set { _ei = value; }
         }
      
-        public MoveDrctn Md
+        public MoveDirection Md
         {
             get { return _md; }
             set { _md = value; }

@@ -129,7 +129,7 @@ namespace MindFusion.Charting.Silverlight
 				List<Point> dest = new List<Point>();
 				List<List<Point>> polyline = new List<List<Point>>();
 
-				RadialLabelLayout po = new RadialLabelLayout(angles, sizes, center, width, height, (float)0, rotation, (float)0);
+				RadialLabelLayout po = new RadialLabelLayout(angles, sizes, center, width, height, 0, rotation, 0);
 
 				LabelArranger.Arrange(po.Labels, 10, rotation, 0, 3, out dest, out polyline);
 
@@ -205,7 +205,7 @@ namespace MindFusion.Charting.Silverlight
 				List<Point> dest = new List<Point>();
 				List<List<Point>> polyline = new List<List<Point>>();
 
-				RadialLabelLayout po = new RadialLabelLayout(angles, sizes, center, offset, offsetY, (float)0, rotation, (float)3);
+				RadialLabelLayout po = new RadialLabelLayout(angles, sizes, center, offset, offsetY, 0, rotation, 3);
 
 				LabelArranger.Arrange(po.Labels, 10, rotation, 3, 3, out dest, out polyline);
 

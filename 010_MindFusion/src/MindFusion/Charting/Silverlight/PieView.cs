@@ -5,7 +5,7 @@ namespace MindFusion.Charting.Silverlight {
     internal class PieView {
 
         /// <summary>
-        /// Sets the properties of the moved lable.
+        /// Sets the properties of the moved label.
         /// </summary>
         /// <param name="Lbls">List of modified labels</param>
         /// <param name="dsplX">Displasement by X </param>
@@ -19,7 +19,7 @@ namespace MindFusion.Charting.Silverlight {
         }
 
         /// <summary>
-        /// Sets the properties of the moved lable.
+        /// Sets the properties of the moved label.
         /// </summary>
         /// <param name="l">Label</param>
         /// <param name="dsplX">Displasement by X </param>
@@ -90,9 +90,9 @@ namespace MindFusion.Charting.Silverlight {
 
         #region Crossed labels arrange methods
         private static void ArrangeCrossed(List<Label> Lbls, float displ, float Rotation) {
-            // MoveLbl and the neighbour lookups by index rely on Lbls being in LableComparer
+            // MoveLbl and the neighbour lookups by index rely on Lbls being in LabelComparer
             // order.
-            Lbls.Sort(new LableComparer());
+            Lbls.Sort(new LabelComparer());
             MoveLbl(Lbls, displ, Rotation);
         }
         #endregion
@@ -110,8 +110,8 @@ namespace MindFusion.Charting.Silverlight {
             // loop would never end, so zero is raised to a tiny positive step.
             if (lngth == 0)
                 lngth += 0.001f;
-            Lbls.Sort(new LableComparer());
-            LblsToCmprr lTc = new LblsToCmprr();
+            Lbls.Sort(new LabelComparer());
+            LabelsToCompare lTc = new LabelsToCompare();
             lTc.FillArrays(Lbls);
             // The pie is handled as eight 45-degree sectors, with keys 45, 90, and so on up to
             // 360. Each sector's labels are pulled back as a separate group, but they are checked
@@ -148,7 +148,7 @@ namespace MindFusion.Charting.Silverlight {
         private static void BackLbl(List<Label> Lbls_ls, List<Label> Lbls, double stepW, double stepH, float lngth) {
             // The first label after this sort sets backAngle, which is the upper bound for the
             // stepwise pull-back further down.
-            Lbls_ls.Sort(new LblLinkCmprr());
+            Lbls_ls.Sort(new LabelLinkComparer());
             // backAngle is used as a length bound, not an angle. If the group is empty it stays 1
             // and the stepwise loop below does nothing useful.
             float backAngle = 1, length = 1;
@@ -175,7 +175,7 @@ namespace MindFusion.Charting.Silverlight {
             // Links are rebuilt after the moves because the next loop compares Link.length against
             // k.
             ResetLinks(Lbls_ls);
-            Lbls_ls.Sort(new LblLinkCmprr(LblLinkCmprr.SortOrder.Descending));
+            Lbls_ls.Sort(new LabelLinkComparer(LabelLinkComparer.SortOrder.Descending));
             // Labels are pulled back in growing steps k = lngth, 2*lngth, and so on up to
             // backAngle. For example, with lngth 5 and backAngle 18 the steps are 5, 10 and 15.
             // Only links longer than the current step are tried.
@@ -209,7 +209,7 @@ namespace MindFusion.Charting.Silverlight {
             Point end;
             // The new end point lies backCoef away from the link start, along the axis the label
             // moves on. The sign depends on which side of the pie the label is on.
-            if (l.Md == MoveDrctn.X)
+            if (l.Md == MoveDirection.X)
                 end = new Point(begin.X + xMoveSign(l) * backCoef, begin.Y);
             else
                 end = new Point(begin.X, begin.Y + yMoveSign(l) * backCoef);
@@ -221,7 +221,7 @@ namespace MindFusion.Charting.Silverlight {
             // height when moving on X and by the full height when moving on Y.
             if (l.Link.endPnt.X < l.eInfo.Center.X) labX = pntX - l.Bounds.Width;
             if (l.Link.endPnt.Y < l.eInfo.Center.Y) {
-                if (l.Md == MoveDrctn.X) labY = pntY - l.Bounds.Height / 2;
+                if (l.Md == MoveDirection.X) labY = pntY - l.Bounds.Height / 2;
                 else labY = pntY - l.Bounds.Height;
             }
             //CHECK FOR Intersection 
@@ -374,7 +374,7 @@ namespace MindFusion.Charting.Silverlight {
             // smaller side, there is more than one label in the group, and the label moves on X.
             // Every other case yields 0, which stops all pull-back moves for that label.
             if (l.Link.length >= dim && LblCnt > 1) {
-                if (l.Md == MoveDrctn.X) {
+                if (l.Md == MoveDirection.X) {
                     backCoef = 2;
                 }
                 else {
@@ -569,10 +569,10 @@ namespace MindFusion.Charting.Silverlight {
             Label l;
             int q = 0;
             bool qBorder = true;
-            LblsToCmprr lTc = new LblsToCmprr();
+            LabelsToCompare lTc = new LabelsToCompare();
             lTc.FillArrays(Lbls);
             List<Label> lblsIn = new List<Label>();
-            MoveDrctn MoveMd = MoveDrctn.Y;
+            MoveDirection MoveMd = MoveDirection.Y;
             // One round has four phases chosen by q % 4: 0 runs the border correction, 1 moves
             // labels on Y against their own sector's neighbours, 2 moves them on X, and 3 checks
             // against neighbours across the whole list. The loop ends when a phase-3 pass moves
@@ -583,9 +583,9 @@ namespace MindFusion.Charting.Silverlight {
                     q++;
                 }
                 else {
-                    if (q % 4 == 1) MoveMd = MoveDrctn.Y;
+                    if (q % 4 == 1) MoveMd = MoveDirection.Y;
                     else {
-                        if (q % 4 == 2) MoveMd = MoveDrctn.X;
+                        if (q % 4 == 2) MoveMd = MoveDirection.X;
                     }
                     int count = 0;
                     if (q % 4 == 1 || q % 4 == 2) {
@@ -596,11 +596,11 @@ namespace MindFusion.Charting.Silverlight {
                             // The order within a sector follows the pie's rotation direction, so
                             // "next" and "previous" match the drawing direction.
                             if (l.eInfo.Rotation >= 0)
-                                lblsIn.Sort(new LableComparer(LableComparer.SortOrder.Asc));
-                            else lblsIn.Sort(new LableComparer(LableComparer.SortOrder.Dsc));
+                                lblsIn.Sort(new LabelComparer(LabelComparer.SortOrder.Asc));
+                            else lblsIn.Sort(new LabelComparer(LabelComparer.SortOrder.Dsc));
                             if (!l.PieceOut) {
                                 if (IsCrossed(ic, l, lblsIn)) {
-                                    MoveLable(MoveMd, l, dspl);
+                                    MoveLabel(MoveMd, l, dspl);
                                 }
                             }
                         }
@@ -609,13 +609,13 @@ namespace MindFusion.Charting.Silverlight {
                         count++;
                     }
                     else {
-                        MoveMd = MoveDrctn.Y;
+                        MoveMd = MoveDirection.Y;
                         for (int i = 0; i < Lbls.Count; i++) {
                             l = Lbls[i];
                             lblsIn = lTc.GetList(l);
                             if (!l.PieceOut) {
                                 if (IsCrossedAll(l, Lbls)) {
-                                    MoveLable(MoveMd, l, dspl);
+                                    MoveLabel(MoveMd, l, dspl);
                                     count++;
                                 }
                             }
@@ -628,12 +628,12 @@ namespace MindFusion.Charting.Silverlight {
             }
         }
 
-        private static void MoveLable(MoveDrctn md, Label l, float dspl) {
+        private static void MoveLabel(MoveDirection md, Label l, float dspl) {
             List<Label> lblsIn = TakeCrossedLabel_ls(l);
             double x = l.Bounds.X, y = l.Bounds.Y;
             if (lblsIn.Count > 0) {
                 Point movePnt = TakeMovePnt(md, l, lblsIn, dspl);
-                if (md == MoveDrctn.Y) {
+                if (md == MoveDirection.Y) {
                     // When moving on Y, a label whose own direction is X is shifted horizontally
                     // instead.
                     if (l.Md == md)
@@ -682,16 +682,16 @@ namespace MindFusion.Charting.Silverlight {
             return lblsIn;
         }
 
-        private static int xMoveSign(MoveDrctn md, Label l) {
-            if (md == MoveDrctn.Y) return xMoveSign(l);
+        private static int xMoveSign(MoveDirection md, Label l) {
+            if (md == MoveDirection.Y) return xMoveSign(l);
             else {
                 if (l.xLp == LblPos.Left) return 1;
                 else return -1;
             }
         }
 
-        private static int yMoveSign(MoveDrctn md, Label l) {
-            if (md == MoveDrctn.Y) return yMoveSign(l);
+        private static int yMoveSign(MoveDirection md, Label l) {
+            if (md == MoveDirection.Y) return yMoveSign(l);
             else {
                 if (l.yLp == LblPos.Up) return 1;
                 else return -1;
@@ -708,7 +708,7 @@ namespace MindFusion.Charting.Silverlight {
             else return -1;
         }
 
-        private static Point TakeMovePnt(MoveDrctn md, Label l, List<Label> lblsIn, float dspl) {
+        private static Point TakeMovePnt(MoveDirection md, Label l, List<Label> lblsIn, float dspl) {
             List<Rect> array = new List<Rect>();
             List<Label> lblsin1 = new List<Label>();
             lblsin1.AddRange(lblsIn);
@@ -764,7 +764,7 @@ namespace MindFusion.Charting.Silverlight {
                 Label l1 = l;
                 while (nextLabels.Count > 0) {
                     foreach (Label l2 in nextLabels) {
-                        if (l2.IntersectWithLable(l1))
+                        if (l2.IntersectWithLabel(l1))
                             l.CrossInfo.CrossedNext.Add(l2);
                     }
                     l1 = nextLabels[0];
@@ -778,7 +778,7 @@ namespace MindFusion.Charting.Silverlight {
                 Label l1 = l;
                 while (prevLabels.Count > 0) {
                     foreach (Label l2 in prevLabels) {
-                        if (l2.IntersectWithLable(l1))
+                        if (l2.IntersectWithLabel(l1))
                             l.CrossInfo.CrossedPrvs.Add(l2);
                     }
                     l1 = prevLabels[0];
@@ -802,7 +802,7 @@ namespace MindFusion.Charting.Silverlight {
 
         private static bool IsCrossedAll(Label l, List<Label> lbls) {
             int index1 = lbls.IndexOf(l);
-            MoveDrctn md = l.Md;
+            MoveDirection md = l.Md;
             List<Label> nextLabels = new List<Label>();
             List<Label> prevLabels = new List<Label>();
             l.CrossInfo.CrossedNext.Clear();
@@ -826,7 +826,7 @@ namespace MindFusion.Charting.Silverlight {
             Label l1 = l;
             while (nextLabels.Count > 0) {
                 foreach (Label l2 in nextLabels) {
-                    if (l2.IntersectWithLable(l1))
+                    if (l2.IntersectWithLabel(l1))
                         l.CrossInfo.CrossedNext.Add(l2);
                 }
                 l1 = nextLabels[0];
@@ -844,7 +844,7 @@ namespace MindFusion.Charting.Silverlight {
             Label l3 = l;
             while (prevLabels.Count > 0) {
                 foreach (Label l2 in prevLabels) {
-                    if (l2.IntersectWithLable(l3))
+                    if (l2.IntersectWithLabel(l3))
                         l.CrossInfo.CrossedPrvs.Add(l2);
                 }
                 l3 = prevLabels[0];
@@ -900,11 +900,11 @@ namespace MindFusion.Charting.Silverlight {
                     // The overlap is the bounding size of the crossing points: the X spread is
                     // taken after sorting by X, and the Y spread after sorting by Y. With no
                     // points, the method falls back to comparing the boxes.
-                    pnts.Sort(new ptsCmprr(ptsCmprr.SortOrder.AscendingX));
+                    pnts.Sort(new PointComparer(PointComparer.SortOrder.AscendingX));
                     pt1 = pnts[0];
                     pt2 = pnts[pnts.Count - 1];
                     width = Math.Abs(pt1.X - pt2.X);
-                    pnts.Sort(new ptsCmprr(ptsCmprr.SortOrder.AscendingY));
+                    pnts.Sort(new PointComparer(PointComparer.SortOrder.AscendingY));
                     pt1 = pnts[0];
                     pt2 = pnts[pnts.Count - 1];
                     height = Math.Abs(pt1.Y - pt2.Y);
@@ -917,7 +917,7 @@ namespace MindFusion.Charting.Silverlight {
         #endregion
 
         #region "Border Correction methods"
-        private static void BorderCorrection(LblsToCmprr lTc, float Rotation) {
+        private static void BorderCorrection(LabelsToCompare lTc, float Rotation) {
             // Each call works on the labels where two neighbouring 45-degree sectors meet. It
             // nudges the label at the boundary up or down so the sectors do not overlap across the
             // split.
@@ -929,17 +929,17 @@ namespace MindFusion.Charting.Silverlight {
             LastMoveDown(Order.Reverse, lTc, 315, 360, Rotation);
         }
 
-        private static void LastMoveDown(Order o, LblsToCmprr lTc, int prvs, int nxt, float Rotation) {
+        private static void LastMoveDown(Order o, LabelsToCompare lTc, int prvs, int nxt, float Rotation) {
             Label l1;
             Label l2;
             Label l3;
             if (Rotation >= 0) {
-                lTc.GetList(prvs).Sort(new LableComparer(LableComparer.SortOrder.Asc));
-                lTc.GetList(nxt).Sort(new LableComparer(LableComparer.SortOrder.Asc));
+                lTc.GetList(prvs).Sort(new LabelComparer(LabelComparer.SortOrder.Asc));
+                lTc.GetList(nxt).Sort(new LabelComparer(LabelComparer.SortOrder.Asc));
             }
             else {
-                lTc.GetList(prvs).Sort(new LableComparer(LableComparer.SortOrder.Dsc));
-                lTc.GetList(nxt).Sort(new LableComparer(LableComparer.SortOrder.Dsc));
+                lTc.GetList(prvs).Sort(new LabelComparer(LabelComparer.SortOrder.Dsc));
+                lTc.GetList(nxt).Sort(new LabelComparer(LabelComparer.SortOrder.Dsc));
             }
             // Both sectors must hold labels, or there is nothing to separate.
             if (lTc.GetList(prvs).Count != 0 && lTc.GetList(nxt).Count != 0) {
@@ -968,17 +968,17 @@ namespace MindFusion.Charting.Silverlight {
             }
         }
 
-        private static void FirstMoveUp(LblsToCmprr lTc, int prvs, int nxt, float Rotation) {
+        private static void FirstMoveUp(LabelsToCompare lTc, int prvs, int nxt, float Rotation) {
             Label l1;
             Label l2;
             Label l3;
             if (Rotation >= 0) {
-                lTc.GetList(prvs).Sort(new LableComparer(LableComparer.SortOrder.Asc));
-                lTc.GetList(nxt).Sort(new LableComparer(LableComparer.SortOrder.Asc));
+                lTc.GetList(prvs).Sort(new LabelComparer(LabelComparer.SortOrder.Asc));
+                lTc.GetList(nxt).Sort(new LabelComparer(LabelComparer.SortOrder.Asc));
             }
             else {
-                lTc.GetList(prvs).Sort(new LableComparer(LableComparer.SortOrder.Dsc));
-                lTc.GetList(nxt).Sort(new LableComparer(LableComparer.SortOrder.Dsc));
+                lTc.GetList(prvs).Sort(new LabelComparer(LabelComparer.SortOrder.Dsc));
+                lTc.GetList(nxt).Sort(new LabelComparer(LabelComparer.SortOrder.Dsc));
             }
             if (lTc.GetList(prvs).Count != 0 && lTc.GetList(nxt).Count != 0) {
                 l1 = lTc.GetList(prvs)[0];
@@ -994,17 +994,17 @@ namespace MindFusion.Charting.Silverlight {
             }
         }
 
-        private static void LastMoveUp(LblsToCmprr lTc, int prvs, int nxt, float Rotation) {
+        private static void LastMoveUp(LabelsToCompare lTc, int prvs, int nxt, float Rotation) {
             Label l1;
             Label l2;
             Label l3;
             if (Rotation >= 0) {
-                lTc.GetList(prvs).Sort(new LableComparer(LableComparer.SortOrder.Asc));
-                lTc.GetList(nxt).Sort(new LableComparer(LableComparer.SortOrder.Asc));
+                lTc.GetList(prvs).Sort(new LabelComparer(LabelComparer.SortOrder.Asc));
+                lTc.GetList(nxt).Sort(new LabelComparer(LabelComparer.SortOrder.Asc));
             }
             else {
-                lTc.GetList(prvs).Sort(new LableComparer(LableComparer.SortOrder.Dsc));
-                lTc.GetList(nxt).Sort(new LableComparer(LableComparer.SortOrder.Dsc));
+                lTc.GetList(prvs).Sort(new LabelComparer(LabelComparer.SortOrder.Dsc));
+                lTc.GetList(nxt).Sort(new LabelComparer(LabelComparer.SortOrder.Dsc));
             }
             if (lTc.GetList(prvs).Count > 1 && lTc.GetList(nxt).Count != 0) {
                 l1 = lTc.GetList(prvs)[lTc.GetList(prvs).Count - 2];
@@ -1018,17 +1018,17 @@ namespace MindFusion.Charting.Silverlight {
             }
         }
 
-        private static void FirstMoveDown(Order o, LblsToCmprr lTc, int prvs, int nxt, float Rotation) {
+        private static void FirstMoveDown(Order o, LabelsToCompare lTc, int prvs, int nxt, float Rotation) {
             Label l1;
             Label l2;
             Label l3;
             if (Rotation >= 0) {
-                lTc.GetList(prvs).Sort(new LableComparer(LableComparer.SortOrder.Asc));
-                lTc.GetList(nxt).Sort(new LableComparer(LableComparer.SortOrder.Asc));
+                lTc.GetList(prvs).Sort(new LabelComparer(LabelComparer.SortOrder.Asc));
+                lTc.GetList(nxt).Sort(new LabelComparer(LabelComparer.SortOrder.Asc));
             }
             else {
-                lTc.GetList(prvs).Sort(new LableComparer(LableComparer.SortOrder.Dsc));
-                lTc.GetList(nxt).Sort(new LableComparer(LableComparer.SortOrder.Dsc));
+                lTc.GetList(prvs).Sort(new LabelComparer(LabelComparer.SortOrder.Dsc));
+                lTc.GetList(nxt).Sort(new LabelComparer(LabelComparer.SortOrder.Dsc));
             }
             if (lTc.GetList(prvs).Count > 1 && lTc.GetList(nxt).Count != 0) {
                 l1 = lTc.GetList(prvs)[lTc.GetList(prvs).Count - 2];

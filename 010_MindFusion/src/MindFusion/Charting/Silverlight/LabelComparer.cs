@@ -6,7 +6,7 @@ namespace MindFusion.Charting.Silverlight
     /// Ascending and Descending compare raw link angles; Asc and Dsc compare angles after adding
     /// the ellipse rotation and normalising.
     /// </summary>
-    internal class LableComparer : IComparer<Label>
+    internal class LabelComparer : IComparer<Label>
     {
 
         public enum SortOrder
@@ -19,19 +19,18 @@ namespace MindFusion.Charting.Silverlight
 
         private SortOrder _sortOrder;
 
-        public LableComparer()
+        public LabelComparer()
         {
             _sortOrder = SortOrder.Ascending;
         }
 
-        public LableComparer(SortOrder sortOrder)
+        public LabelComparer(SortOrder sortOrder)
         {
             _sortOrder = sortOrder;
         }
 
         public int Compare(Label x, Label y)
         {
-            Label obj1, obj2;
             double src1, src2;
             double src3, src4;
 
@@ -43,14 +42,12 @@ namespace MindFusion.Charting.Silverlight
             if (y == null)
                 return 1;
 
-            obj1 = x;
-            obj2 = y;
-            src1 = obj1.Link.angle;
-            src2 = obj2.Link.angle;
+            src1 = x.Link.angle;
+            src2 = y.Link.angle;
             // The rotated angles are computed for every comparison even when the raw-angle orders
             // are used.
-            src3 = CommonMethod.RealAngle(obj1.Link.angle + obj1.eInfo.Rotation);
-            src4 = CommonMethod.RealAngle(obj2.Link.angle + obj2.eInfo.Rotation);
+            src3 = CommonMethod.RealAngle(x.Link.angle + x.eInfo.Rotation);
+            src4 = CommonMethod.RealAngle(y.Link.angle + y.eInfo.Rotation);
             if (_sortOrder == SortOrder.Ascending)
             {
                 return Comparer<double>.Default.Compare(src1, src2);

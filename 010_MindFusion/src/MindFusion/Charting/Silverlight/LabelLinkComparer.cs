@@ -6,7 +6,7 @@ namespace MindFusion.Charting.Silverlight
     /// Orders labels by link length. The enum names are reversed relative to the result: Ascending
     /// puts longer links first.
     /// </summary>
-    internal class LblLinkCmprr : IComparer<Label>
+    internal class LabelLinkComparer : IComparer<Label>
     {
 
         public enum SortOrder
@@ -17,19 +17,18 @@ namespace MindFusion.Charting.Silverlight
 
         private SortOrder _sortOrder;
 
-        public LblLinkCmprr()
+        public LabelLinkComparer()
         {
             _sortOrder = SortOrder.Ascending;
         }
 
-        public LblLinkCmprr(SortOrder sortOrder)
+        public LabelLinkComparer(SortOrder sortOrder)
         {
             _sortOrder = sortOrder;
         }
 
         public int Compare(Label x, Label y)
         {
-            Label obj1, obj2;
             float src1, src2;
 
             if (object.ReferenceEquals(x, y))
@@ -41,10 +40,8 @@ namespace MindFusion.Charting.Silverlight
             if (y == null)
                 return 1;
 
-            obj1 = x;
-            obj2 = y;
-            src1 = obj1.Link.length;
-            src2 = obj2.Link.length;
+            src1 = x.Link.length;
+            src2 = y.Link.length;
             
             if (_sortOrder == SortOrder.Descending)
             {

@@ -8,7 +8,7 @@ namespace MindFusion.Charting.Silverlight
     /// Orders points by one coordinate only, so two distinct points with equal X under AscendingX
     /// compare as 0.
     /// </summary>
-    internal class ptsCmprr : IComparer<Point>
+    internal class PointComparer : IComparer<Point>
     {
 
         public enum SortOrder
@@ -21,46 +21,41 @@ namespace MindFusion.Charting.Silverlight
 
         private SortOrder _sortOrder;
 
-        public ptsCmprr()
+        public PointComparer()
         {
             _sortOrder = SortOrder.AscendingX;
         }
 
-        public ptsCmprr(SortOrder sortOrder)
+        public PointComparer(SortOrder sortOrder)
         {
             _sortOrder = sortOrder;
         }
 
         public int Compare(Point x, Point y)
         {
-            Point factor1, factor2;
-
             // Equal points short-circuit before the coordinate compare; the result is the same as
             // the compare would give.
             if (x == y)
                 return 0;
 
-            factor1 = x;
-            factor2 = y;
-
             if (_sortOrder == SortOrder.AscendingX)
             {
-                return Comparer<double>.Default.Compare(factor1.X, factor2.X);
+                return Comparer<double>.Default.Compare(x.X, y.X);
             }
             else
                 if (_sortOrder == SortOrder.AscendingY)
                 {
-                    return Comparer<double>.Default.Compare(factor1.Y, factor2.Y);
+                    return Comparer<double>.Default.Compare(x.Y, y.Y);
                 }
                 else
                     if (_sortOrder == SortOrder.DescendingX)
                     {
                         // Descending orders swap the arguments rather than negating the result.
-                        return Comparer<double>.Default.Compare(factor2.X, factor1.X);
+                        return Comparer<double>.Default.Compare(y.X, x.X);
                     }
                     else
                     {
-                        return Comparer<double>.Default.Compare(factor2.Y, factor1.Y);
+                        return Comparer<double>.Default.Compare(y.Y, x.Y);
                     }
         }
     }

@@ -6,7 +6,7 @@ namespace MindFusion.Charting.Silverlight
     /// Buckets labels by the 45-degree sector their rotated link angle falls in, so overlap checks
     /// only compare labels within one sector.
     /// </summary>
-    internal class LblsToCmprr
+    internal class LabelsToCompare
     {
         private List<Label> Lbl_45_ls;
         private List<Label> Lbl_90_ls;
@@ -17,7 +17,7 @@ namespace MindFusion.Charting.Silverlight
         private List<Label> Lbl_315_ls;
         private List<Label> Lbl_360_ls;
 
-        public LblsToCmprr()
+        public LabelsToCompare()
         {
             Lbl_45_ls = new List<Label>();
             Lbl_90_ls = new List<Label>();
