@@ -23,7 +23,6 @@ namespace MindFusion.DataViews.Silverlight
 
 	public static class PerfTimer
 	{
-		private static bool _DebugMode;
 		/// <summary>
 		/// Keyed by timer name; entries remain until Reset.
 		/// </summary>
@@ -36,7 +35,6 @@ namespace MindFusion.DataViews.Silverlight
 		[System.Diagnostics.Conditional("DEBUG")]
 		internal static void StartTimer(string name)
 		{
-			_ = _DebugMode;
 			
 
 			Sample _d;
