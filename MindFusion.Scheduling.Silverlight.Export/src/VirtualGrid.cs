@@ -43,11 +43,11 @@ namespace MindFusion.Scheduling.Silverlight.Export
         {
             // Only FrameworkElement exposes ActualWidth/ActualHeight, so any other UIElement is
             // silently skipped and never gets a distribution.
-            var size = element as FrameworkElement;
-            if (size == null)
+            var frameworkElement = element as FrameworkElement;
+            if (frameworkElement == null)
                 return;
 
-            var region = new Rect(left, top, size.ActualWidth, size.ActualHeight);
+            var region = new Rect(left, top, frameworkElement.ActualWidth, frameworkElement.ActualHeight);
 
             // convert to excel points
             region.X = ConvertToPoints(region.X);
@@ -73,8 +73,7 @@ namespace MindFusion.Scheduling.Silverlight.Export
         private double ConvertToPoints(double value)
         {
             // the default size of 1 point is 1/72 of 1 inch
-            var result = value / 96 * 72;
-            return result;
+            return value / 96 * 72;
         }
 
         /// <summary>
