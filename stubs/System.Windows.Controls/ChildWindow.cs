@@ -1,4 +1,4 @@
-// Stand-in for the Silverlight SDK assembly System.Windows.Controls, which the XAML of 013 maps
+// Stand-in for the Silverlight SDK assembly System.Windows.Controls, which the XAML of the recurrence dialog maps
 // for ChildWindow and DatePicker. ChildWindow, a dialog over the page in Silverlight, is a window
 // here: setting DialogResult closes it, and the result stays for the caller to read. DatePicker
 // is handed on to WPF's own.
